@@ -1,0 +1,3 @@
+namespace SeldaVio.MEX.Utils.Win32
+{
+}

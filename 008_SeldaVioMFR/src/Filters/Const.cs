@@ -1,0 +1,39 @@
+namespace SeldaVio.MFR.Filters
+{
+    public enum FileDateType
+    {
+        CreationDate,
+        LastWriteDate,
+        LastAccessDate
+    }
+
+    /// <summary>
+    /// Three-state value: Ignore is distinct from both Off and On.
+    /// </summary>
+    public enum AttrsFieldState
+    {
+        Off,
+        On,
+        Ignore
+    }
+
+    public enum LettersCaseStyle
+    {
+        Capitalize,
+        UpperCase,
+        LowerCase,
+        SentenceCase,
+        FirstLetterUp,
+        ToggleCase,
+        WeirdCase
+    }
+
+    public enum TimeUnit
+    {
+        Day,
+        Hour,
+        Minute,
+        Second,
+        Millisecond
+    }
+}
