@@ -5,10 +5,10 @@ using System.Threading;
 using SeldaVio.MFR.WinApi;
 using SeldaVio.MFR.Forms;
 
-using KFile = KFile.KFile;
-
 namespace SeldaVio.MFR
 {
+	using KFile = KFile.KFile;
+
 	public class Program
 	{
 		//code to start single instance of application

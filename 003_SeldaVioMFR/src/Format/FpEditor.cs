@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using SeldaVio.MFR.Apply;
 using SeldaVio.MFR.Format;
-using SeldaVio.MFR.Rename;
 using System.Globalization;
 
 namespace SeldaVio.MFR.Format
