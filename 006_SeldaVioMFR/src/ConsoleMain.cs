@@ -232,9 +232,9 @@ namespace SeldaVio.MFR
                 String argu = s.ToUpper();
                 if(argu.StartsWith("/A:")) // Adder item
                 {
-                    // The remainder is upper-cased, so the path is passed on in capitals;
-                    // GetFullFileName is called below only for paths that exist.
-                    argu = argu.Substring(3);
+                    // The path is taken from the argument as given; GetFullFileName is called
+                    // below only for paths that exist.
+                    argu = s.Substring(3);
 
                     // Walk around a bug in the adder code.
                     if (!Path.IsPathRooted(argu))

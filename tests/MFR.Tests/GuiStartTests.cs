@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,6 +20,14 @@ namespace MFR.Tests
 			}
 		}
 
+		private static Form FindOpenForm(string Name)
+		{
+			foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+				if (f.Name == Name && f.Visible)
+					return f;
+			return null;
+		}
+
 		[Fact]
 		public void MainOpensMainWindowAndOptionsDialog()
 		{
@@ -29,17 +38,23 @@ namespace MFR.Tests
 				try { main.Invoke(null, new object[] { new string[0] }); }
 				catch (Exception ex) { error = ex; }
 			});
+			ui.IsBackground = true;
 			ui.SetApartmentState(ApartmentState.STA);
 			ui.Start();
 
 			WaitFor(() => error != null || (WinContext.Current.MainForm != null && WinContext.Current.MainForm.IsHandleCreated && WinContext.Current.MainForm.Visible), "main window");
 			Assert.Null(error);
 			Form main_ = WinContext.Current.MainForm;
+			// The test host's own arguments name no files: the window reports them in an error dialog.
+			Form error_ = null;
+			WaitFor(() => (error_ = FindOpenForm("ErrorMessageDlg")) != null, "error dialog");
+			main_.Invoke(new MethodInvoker(error_.Close));
+			WaitFor(() => FindOpenForm("ErrorMessageDlg") == null, "error dialog closed");
 			Assert.NotNull(Context.Current);
 			Assert.NotNull(WinContext.Current.OptionsForm);
 
 			// Tools > Options opens the options dialog over the main window.
-			MenuItem options = main_.Menu.MenuItems[1].MenuItems[0];
+			MenuItem options = main_.Menu.MenuItems[2].MenuItems[0];
 			main_.BeginInvoke(new MethodInvoker(options.PerformClick));
 			WaitFor(() => WinContext.Current.OptionsForm.Visible, "options dialog");
 			main_.Invoke(new MethodInvoker(WinContext.Current.OptionsForm.Close));
@@ -52,25 +67,43 @@ namespace MFR.Tests
 			Assert.Null(error);
 		}
 
-		[Fact]
-		public void ReceiverCollectsEachSendersArguments()
+		private static int[] Message(params string[] Args)
 		{
+			System.Collections.Generic.List<int> data = new System.Collections.Generic.List<int>();
+			foreach (string arg in Args)
+			{
+				foreach (char c in arg)
+					data.Add(c);
+				data.Add(0);
+			}
+			return data.ToArray();
+		}
+
+		[Fact]
+		public void ReceiverAddsEachSendersPathsToTheList()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(dir);
+			string a = Path.Combine(dir, "a b.txt"), b = Path.Combine(dir, "b.txt"), c = Path.Combine(dir, "c.txt");
+			File.WriteAllText(a, "");
+			File.WriteAllText(b, "");
+			File.WriteAllText(c, "");
+			Context.Init();
 			SeldaVio.MFR.Forms.MainForm form = new SeldaVio.MFR.Forms.MainForm();
-			int[] first = { 'a', 'b', 0, 'c', 0, 20001 };
-			int[] second = { 'x', 0, 20002 };
-			string[] got = null;
+
+			// Two senders' messages interleave; each list ends with the sender's own tag.
+			int[] first = Message(a, b), second = Message(c);
 			for (int i = 0; i < first.Length; i++)
 			{
-				got = form.ReceiveParam(20001, first[i]);
+				Assert.Null(form.ReceiveParam(20001, first[i]));
 				if (i < second.Length)
-				{
-					string[] other = form.ReceiveParam(20002, second[i]);
-					Assert.Equal(i == second.Length - 1 ? new string[] { "x" } : null, other);
-				}
-				if (i < first.Length - 1)
-					Assert.Null(got);
+					Assert.Null(form.ReceiveParam(20002, second[i]));
 			}
-			Assert.Equal(new string[] { "ab", "c" }, got);
+			Assert.Equal(new string[] { c }, form.ReceiveParam(20002, 20002));
+			Assert.Equal(new string[] { a, b }, form.ReceiveParam(20001, 20001));
+
+			Assert.Equal(3, Context.Current.RenameItemList.Count);
+			Assert.Equal("c.txt", Context.Current.RenameItemList.GetItem(0).FullName);
 		}
 	}
 }

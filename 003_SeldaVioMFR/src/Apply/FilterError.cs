@@ -16,6 +16,11 @@ namespace SeldaVio.MFR.Apply
 			set	{ mMessage = value; }
 		}
 
+		/// <summary>
+		/// The message, as the rename list and the console show it.
+		/// </summary>
+		public string Desc { get { return mMessage; } }
+
 		private Exception mException = null;
 		public Exception Exception { get { return mException; } }
 

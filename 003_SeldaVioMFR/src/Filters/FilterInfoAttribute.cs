@@ -42,6 +42,17 @@ namespace SeldaVio.MFR.Filters
 			mHelpFileName = HelpFileName;
 		}
 
+		/// <summary>
+		/// The form used with the named Image argument; InnerGroupOrder is 0.
+		/// </summary>
+		public FilterInfoAttribute(string Name,
+			string Group,
+			string ShortDesc,
+			string HelpFileName)
+			: this(Name, Group, ShortDesc, HelpFileName, 0)
+		{
+		}
+
 		public string Name
 		{
 			get { return mName; }
@@ -71,6 +82,16 @@ namespace SeldaVio.MFR.Filters
 			get { return mInnerGroupOrder; }
 		}
 		private double mInnerGroupOrder;
+
+		/// <summary>
+		/// Path of the filter's icon file, relative to the program folder; may stay null.
+		/// </summary>
+		public string Image
+		{
+			get { return mImage; }
+			set { mImage = value; }
+		}
+		private string mImage;
 
 		public Type FilterType
 		{

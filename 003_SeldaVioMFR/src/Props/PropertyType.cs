@@ -15,6 +15,18 @@ namespace SeldaVio.MFR.Props
 		Hidden,
 		ReadOnly,
 		ReadWrite,
-		ReadWriteApply
+		ReadWriteApply,
+
+		// Kinds of value, as the property groups of the filters library name them.
+		Text,
+		String,
+		Characters,
+		Numeric,
+		Date,
+		Bool,
+		Boolean,
+		TYPE_STRING,
+		TYPE_STRING_RENAMABLE,
+		TYPE_BOOL
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SeldaVio.MFR.FilterBase;
 using System.Xml;
 using System.Xml.Serialization;
 

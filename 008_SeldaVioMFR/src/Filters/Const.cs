@@ -1,5 +1,13 @@
 namespace SeldaVio.MFR.Filters
 {
+    public static class Constants
+    {
+        /// <summary>
+        /// Folder of the filter icons named by FilterInfo's Image, relative to the program folder.
+        /// </summary>
+        public const string ICON_DIR = @"Icons\";
+    }
+
     public enum FileDateType
     {
         CreationDate,

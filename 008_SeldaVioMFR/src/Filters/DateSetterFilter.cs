@@ -3,9 +3,7 @@ using System.Web;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using SeldaVio.AttrsLib;
 using SeldaVio.MFR.Filters;
-using SeldaVio.FilterBase;
 
 
 namespace SeldaVio.MFR.Filters

@@ -9,9 +9,9 @@ namespace SeldaVio.MFR.Filters
 	/// <summary>
 	/// The list file holds pairs of lines: a search line, then the replace line that follows it.
 	/// </summary>
-	[global::FilterInfo("Replace List", "Replace",
+	[FilterInfo("Replace List", "Replace",
 		"Use a replace list file to perform multiple search and replace operations.",
-		"replacelistfilter.html", 20)] public class ReplaceListFilter : global::Filter
+		"replacelistfilter.html", 20)] public class ReplaceListFilter : Filter
 	{
 		/// <summary>
 		/// Counts every line read, including skipped ones, and is used in error messages.

@@ -1,4 +1,5 @@
 using System;
+using SeldaVio.MFR.Filters;
 
 namespace SeldaVio.MFR.Format
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SeldaVio.MFR.Filters;
-using SeldaVio.MFR.FiltersAddition;
 
 namespace SeldaVio.MFR.Format
 {

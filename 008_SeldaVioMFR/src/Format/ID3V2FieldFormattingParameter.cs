@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using SeldaVio.MFR.Filters;
-using SeldaVio.MFR.FiltersAddition;
 
 namespace SeldaVio.MFR.Format
 {

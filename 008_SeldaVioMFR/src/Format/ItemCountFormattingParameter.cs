@@ -1,3 +1,5 @@
+using SeldaVio.MFR.Filters;
+
 namespace SeldaVio.MFR.Format
 {
 	[FormattingParameterInfo("Item Count", "General", "Use the count of items in Rename List", "item-count")]

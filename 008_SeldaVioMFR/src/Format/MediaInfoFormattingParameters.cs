@@ -1,3 +1,5 @@
+using SeldaVio.MFR.Filters;
+
 namespace SeldaVio.MFR.Format
 {
     /// <summary>

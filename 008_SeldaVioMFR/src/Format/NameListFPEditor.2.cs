@@ -7,7 +7,7 @@ namespace SeldaVio.MFR.Format
 	/// <summary>
 	/// Summary description for NameListFPEditor.
 	/// </summary>
-	public class NameListFPEditor : UserControl, IFormattingParameterEditor
+	public partial class NameListFPEditor : UserControl, IFormattingParameterEditor
 	{
 		private System.Windows.Forms.Label label2;
 		private System.ComponentModel.Container components = null;

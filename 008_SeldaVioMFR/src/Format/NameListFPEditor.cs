@@ -5,15 +5,20 @@ using System.Windows.Forms;
 
 namespace SeldaVio.MFR.Format
 {
-	public class NameListFPEditor : System.Windows.Forms.UserControl, IFormattingParameterEditor
+	public partial class NameListFPEditor : System.Windows.Forms.UserControl, IFormattingParameterEditor
 	{
+#if false // also in NameListFPEditor.2.cs, which holds the fuller form
 		private System.Windows.Forms.Label label2;
+#endif
 		private System.Windows.Forms.Button btnBrowse;
 		private System.Windows.Forms.TextBox tbFilePath;
 
+#if false // also in NameListFPEditor.2.cs, which holds the fuller form
 		private System.ComponentModel.Container components = null;
 		private NameListFormattingParameter mFormattingParameter;
+#endif
 
+#if false // also in NameListFPEditor.2.cs, which holds the fuller form
 		public NameListFPEditor()
 		{
 			// This call is required by the Windows.Forms Designer.
@@ -110,6 +115,7 @@ namespace SeldaVio.MFR.Format
 		{
 			this.SyncFilter();
 		}
+#endif
 
 		private void btnBrowse_Click(object sender, EventArgs e)
 		{

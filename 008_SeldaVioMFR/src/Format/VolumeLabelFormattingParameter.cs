@@ -4,6 +4,7 @@ using System.IO;
 
 using System.Windows.Forms;
 using System.Collections;
+using SeldaVio.MFR.Filters;
 
 namespace SeldaVio.MFR.Format
 {

@@ -46,7 +46,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
 
     private object getPropertyValue(string pGroupID, string pField, bool pPreview)
     {
-      PropStatus pStatus = base.mRenameItem.GetPropStatus(pGroupID, pField);
+      PropStatus pStatus = (PropStatus)base.mRenameItem.GetPropStatus(pGroupID, pField);
       return pStatus.GetValue(pPreview);
     }
 

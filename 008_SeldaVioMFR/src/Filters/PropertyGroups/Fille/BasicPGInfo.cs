@@ -5,6 +5,8 @@ using SeldaVio.MFR.Props;
 
 namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 {
+	using Image = System.Drawing.Image;
+
 	public class BasicPGInfo : PropGroupInfo
 	{
 		public override void Init()

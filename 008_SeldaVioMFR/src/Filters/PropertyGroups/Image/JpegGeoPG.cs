@@ -53,7 +53,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
         location = m_geoNameCache[latLonKey];
       else
       {
-        string webPage = "http://api.geonames.org/findNearby?lat={0}&lng={1}&style=FULL&username=demo";
+        string webPage = GeoNamesService.FindNearbyAddress + "?lat={0}&lng={1}&style=FULL&username=demo";
         // Invariant culture keeps the decimal point as "." in the query, whatever the user's
         // locale is.
         webPage = string.Format(CultureInfo.InvariantCulture,webPage,lat,lon);
