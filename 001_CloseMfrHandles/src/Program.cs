@@ -34,18 +34,25 @@ namespace CloseMfrHandles
             tool.StartInfo.RedirectStandardOutput = true;
             tool.StartInfo.CreateNoWindow = true;
             tool.Start();
-            // The output is read only after the tool exits, so output large enough to fill the
-            // redirected pipe would keep the tool from exiting.
-            tool.WaitForExit();
+            // The output is read before waiting, so a long output cannot fill the redirected pipe
+            // and keep the tool from exiting.
             var outputTool = tool.StandardOutput.ReadToEnd();
+            tool.WaitForExit();
             // Takes each number that follows "pid:" and whitespace and is itself followed by
             // whitespace, so other numbers in the tool's output are ignored.
             var pidRegexMatches = Regex.Matches(outputTool, @"(?<=\s+pid:\s+)\b(\d+)\b(?=\s+)");
             foreach (Match match in pidRegexMatches)
             {
-                // GetProcessById throws if the process has exited since the tool printed its list;
-                // the exception surfaces while the caller enumerates the results.
-                var process = Process.GetProcessById(int.Parse(match.Value));
+                // A process that has exited since the tool printed its list is skipped.
+                Process process;
+                try
+                {
+                    process = Process.GetProcessById(int.Parse(match.Value));
+                }
+                catch (ArgumentException)
+                {
+                    continue;
+                }
                 yield return process;
             }
         }

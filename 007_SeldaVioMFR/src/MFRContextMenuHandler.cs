@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using ShellLib;
+using IDataObject = ShellLib.IDataObject;
 using Microsoft.Win32;
 
 namespace SeldaVio.MFR
@@ -191,7 +192,7 @@ namespace SeldaVio.MFR
                 hk = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("*\\shellex\\ContextMenuHandlers", true);
                 // Reuses an existing key so re-registering only overwrites the default value with
                 // the GUID.
-                RegistryKey subKey = hk.OpenSubKey(menuName);
+                RegistryKey subKey = hk.OpenSubKey(menuName, true);
                 if (subKey == null) subKey = hk.CreateSubKey(menuName);
                 subKey.SetValue("", guid);
                 subKey.Close();
@@ -199,7 +200,7 @@ namespace SeldaVio.MFR
 
                 //and folders...
                 hk = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("Directory\\shellex\\ContextMenuHandlers", true);
-                subKey = hk.OpenSubKey(menuName);
+                subKey = hk.OpenSubKey(menuName, true);
                 if (subKey == null) subKey = hk.CreateSubKey(menuName);
                 subKey.SetValue("", guid);
                 subKey.Close();

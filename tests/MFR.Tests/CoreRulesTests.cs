@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MFR.Tests
 {
-	[Collection("ApplyContext")]
+	[Collection("Engine")]
 	public class ApplyTargetTests
 	{
 		// One property value, read and written by ApplyTarget through ApplyContext.
@@ -90,6 +90,13 @@ namespace MFR.Tests
 
 	public class FormatStringParserTests
 	{
+		// FpList lists the parameters of the assemblies loaded at its first use, as in the program,
+		// where the filters are loaded before any format string is parsed.
+		static FormatStringParserTests()
+		{
+			typeof(SeldaVio.MFR.Filters.LettersCaseFilter).Assembly.GetTypes();
+		}
+
 		[Fact]
 		public void LiteralsAreUnescaped()
 		{

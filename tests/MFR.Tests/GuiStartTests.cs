@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MFR.Tests
 {
+	[Collection("Engine")]
 	public class GuiStartTests
 	{
 		private static void WaitFor(Func<bool> condition, string what)

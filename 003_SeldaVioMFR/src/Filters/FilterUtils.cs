@@ -101,17 +101,14 @@ namespace SeldaVio.MFR.Filters
 		}
 
 		/// <summary>
-		/// Keeps only the low byte of the char, so characters above 0xFF lose their high byte.
-		/// Example: ' ' gives "\x20".
+		/// The regex escape of the char. Example: ' ' gives "\u0020".
 		/// </summary>
 		public static string GetCharHex(char c)
 		{
-			byte i = (byte)c;
-			string hx = i.ToString("x");
-			if (hx.Length == 1)
-				hx = "0" + hx;
+			int i = c;
+			string hx = i.ToString("x4");
 
-			return @"\x" + hx;
+			return @"\u" + hx;
 		}
 
 		public static string GetSpaceCharHex()

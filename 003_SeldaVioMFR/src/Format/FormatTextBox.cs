@@ -166,11 +166,15 @@ namespace SeldaVio.MFR.Format
             return FindParnetForm(c.Parent);
         }
 
+        // Set while RefreshHighLight rebuilds the text, whose own changes raise TextChanged again.
+        private bool mRefreshing;
+
         public void RefreshHighLight()
         {
             // Holds back repainting of the top-level control while the text is rebuilt and
             // recoloured; the unlock at the end releases it.
             LockWindowUpdate(FindParnetForm(this).Handle);
+            mRefreshing = true;
 
             string orgText = this.Text.Replace("\n", "");
             int cursorPos = this.SelectionStart;
@@ -199,11 +203,14 @@ namespace SeldaVio.MFR.Format
             this.SelectionStart = cursorPos;
             this.SelectionLength = 0;
 
+            mRefreshing = false;
             LockWindowUpdate(IntPtr.Zero);
         }
 
         protected override void OnTextChanged(EventArgs e)
         {
+            if (mRefreshing)
+                return;
             RefreshHighLight();
             base.OnTextChanged(e);
         }

@@ -87,12 +87,13 @@ namespace SeldaVio.MEX.Explorer
 					this.pExplorer.ListViewColumns.Remove(this.pCol);
 				else
 				{
-					// If fewer columns are present than the saved position, the header is appended
-					// at the end instead.
-					if( this.pIndex < this.pExplorer.ListViewColumns.Count )
-						this.pExplorer.ListViewColumns.Insert(this.pIndex, this.pCol);
-					else
-						this.pExplorer.ListViewColumns.Add(this.pCol);
+					// The header goes after the shown headers whose saved position comes before its
+					// own, so the order stays that of construction whatever else is hidden.
+					int pos = 0;
+					foreach( System.Windows.Forms.ColumnHeader ch in this.pExplorer.ListViewColumns )
+						if( this.pExplorer.Columns.GetColumn(ch).pIndex < this.pIndex )
+							pos++;
+					this.pExplorer.ListViewColumns.Insert(pos, this.pCol);
 				}
 				// Rows are rebuilt because each row's subitems depend on which columns are
 				// visible.

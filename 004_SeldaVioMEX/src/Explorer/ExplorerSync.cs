@@ -26,6 +26,8 @@ namespace SeldaVio.MEX.Explorer
 					return;
 				sync.UnSync();
 			}
+			if( de != null && de.ExplorerSync != null )
+				de.ExplorerSync.UnSync();
 			// Passing null for one side just removes any current link.
 			if( fe != null && de != null )
 				new ExplorerSync(fe, de);
@@ -33,7 +35,7 @@ namespace SeldaVio.MEX.Explorer
 
 		public void SyncByDriveEx()
 		{
-			if( pFileExplorer.Loaded && pFileExplorer.Loaded )
+			if( pFileExplorer.Loaded && pDriveExplorer.Loaded )
 				pFileExplorer.CurFolder = this.pDriveExplorer.CurFolder;
 		}
 

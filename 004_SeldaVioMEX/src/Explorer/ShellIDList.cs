@@ -110,7 +110,7 @@ namespace SeldaVio.MEX.Explorer {
 
 			IntPtr pLastChild = GetLastChild((IntPtr)idlParent);
 
-			Marshal.WriteByte(pLastChild, 0);
+			Marshal.WriteInt16(pLastChild, 0);
 
 			return idlParent;
 		}

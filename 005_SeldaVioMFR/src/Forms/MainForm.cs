@@ -230,10 +230,14 @@ namespace SeldaVio.MFR.Forms
 				this.chName,
 				this.chNewName,
 				this.chError});
+			this.lvItems.AllowDrop = true;
 			this.lvItems.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.lvItems.FullRowSelect = true;
 			this.lvItems.Name = "lvItems";
 			this.lvItems.View = System.Windows.Forms.View.Details;
+			this.lvItems.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.lvItems_ItemDrag);
+			this.lvItems.DragEnter += new System.Windows.Forms.DragEventHandler(this.lvItems_DragEnter);
+			this.lvItems.DragDrop += new System.Windows.Forms.DragEventHandler(this.lvItems_DragDrop);
 			this.chName.Text = "Name";
 			this.chName.Width = 250;
 			this.chNewName.Text = "New Name";
@@ -440,6 +444,47 @@ namespace SeldaVio.MFR.Forms
 			}
 			Context.Current.RenameItemList.InsertListAt(ad.RenameItemList, Context.Current.RenameItemList.Count);
 			StartPreview();
+		}
+
+		/// <summary>
+		/// Files dropped from outside are added; the list's own items, dragged back onto it, are not.
+		/// </summary>
+		private void lvItems_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			if (e.Data.GetDataPresent(DataFormats.FileDrop) && !e.Data.GetDataPresent(typeof(RenameItem[])))
+				e.Effect = DragDropEffects.Copy;
+		}
+
+		private void lvItems_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			if (e.Data.GetDataPresent(DataFormats.FileDrop) && !e.Data.GetDataPresent(typeof(RenameItem[])))
+				AddPaths((string[])e.Data.GetData(DataFormats.FileDrop));
+		}
+
+		private void lvItems_ItemDrag(object sender, System.Windows.Forms.ItemDragEventArgs e)
+		{
+			lvItems.DoDragDrop(GetDragData(), DragDropEffects.Copy);
+		}
+
+		/// <summary>
+		/// The selected items, for the filters' editors (TrimHelper, DropTextBox, FormatTextBox):
+		/// the items themselves, the first one's name as text, and their paths as a file drop.
+		/// </summary>
+		private DataObject GetDragData()
+		{
+			RenameItem[] items = new RenameItem[lvItems.SelectedItems.Count];
+			string[] paths = new string[items.Length];
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i] = (RenameItem)lvItems.SelectedItems[i].Tag;
+				paths[i] = items[i].FullPath;
+			}
+			DataObject data = new DataObject();
+			data.SetData(typeof(RenameItem[]), items);
+			data.SetData(DataFormats.FileDrop, paths);
+			if (items.Length > 0)
+				data.SetData(typeof(string), items[0].FullName);
+			return data;
 		}
 
 		private void miAddFiles_Click(object sender, System.EventArgs e)

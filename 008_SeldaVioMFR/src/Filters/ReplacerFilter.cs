@@ -81,7 +81,7 @@ namespace SeldaVio.MFR.Filters
             }
             mFormatter.BeforeGroupApply();
 
-			// Literal, case-sensitive searches without whole words skip Regex entirely.
+			// Literal, case-sensitive searches of every match without whole words skip Regex entirely.
 			if (!IsAdvanced()) return;
 
             string pattern = SearchString;
@@ -152,7 +152,7 @@ namespace SeldaVio.MFR.Filters
 
         private bool IsAdvanced()
         {
-            return IsRegEx || WholeWords || !MatchCase;
+            return IsRegEx || WholeWords || FirstOnly || !MatchCase;
         }
 
         public override void Apply(ref string CurrentName)

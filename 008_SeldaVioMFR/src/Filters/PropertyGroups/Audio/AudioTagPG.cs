@@ -71,13 +71,10 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
         {
             if (mException != null || !mRenameItem.Exists) return;
 
-            // The item may have been renamed since the tag was read, so the file is reopened at
-            // its current path before writing; the compare ignores case.
-            if (mAudioFile.Name.ToLower() != mRenameItem.FullPath.ToLower())
-            {
-                mAudioFile = File.Create(mRenameItem.FullPath);
-                mTag = mAudioFile.Tag;
-            }
+            // The file is reopened at its current path before writing: the item may have been
+            // renamed, and groups applied before this one (ID3v1, ID3v2) may have written its tags.
+            mAudioFile = File.Create(mRenameItem.FullPath);
+            mTag = mAudioFile.Tag;
 
             // Tags are removed before the queued edits are set, so values set after removal are
             // still written.

@@ -59,6 +59,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
 
     public override bool SetFieldValue(string pFieldID, string pValue)
     {
+      // Setting any field creates the tag first, as the base class does.
+      TagExist = true;
       if (pFieldID == "TrackCount")
       {
         pFieldID = "TRCK";

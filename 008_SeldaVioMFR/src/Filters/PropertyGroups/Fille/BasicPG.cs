@@ -182,7 +182,17 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 				else
 					fsi = mRenameItem.FileInfo;   
 			
-				fsi.MoveTo(mCur.FullPath);
+				try
+				{
+					fsi.MoveTo(mCur.FullPath);
+				}
+				catch (FileNotFoundException) when (mRenameItem.IsFolder)
+				{
+					// Windows moves a folder through FileInfo (a change of case only as well);
+					// Mono's FileInfo finds files only, so the folder is moved as a folder there.
+					Directory.Move(mOrg.FullPath, mCur.FullPath);
+					fsi = new FileInfo(mCur.FullPath);
+				}
 				// The item takes the path MoveTo now reports, and onInit then makes that path the
 				// new original, so a second Apply does nothing.
 				mRenameItem.FullPath = fsi.FullName;

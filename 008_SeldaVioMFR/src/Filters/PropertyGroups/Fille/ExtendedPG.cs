@@ -31,9 +31,9 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 		private long mOrgSize;
 
 		/// <summary>
-		/// Stores the new value of Attrs property.
+		/// Stores the new value of Attrs property; null while unchanged.
 		/// </summary>
-		private FileAttributes mAttrs;
+		private FileAttributes? mAttrs;
 
 		/// <summary>
 		/// Original attribute value of the item
@@ -81,9 +81,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 			mCreation = DateTime.MinValue;
 			mLastWrite = DateTime.MinValue;
 
-			// Zero attributes mean "no change"; because of this, clearing every attribute can
-			// never be applied through mAttrs.
-			mAttrs = default(System.IO.FileAttributes);
+			mAttrs = null;
 			// A null string also makes GenerateBatchApplyCommand return null, so no attrib line is
 			// exported for this item.
 			mAttrString = null;
@@ -376,8 +374,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 
 			if (PropertyKey == "Attrs")
 			{
-				// Zero means nothing was set, so the original attributes are shown instead.
-				if (mAttrs == default(FileAttributes))
+				// Nothing set: the original attributes are shown instead.
+				if (mAttrs == null)
 				{
 					return GetInitialValue(PropertyKey);
 				}
@@ -465,12 +463,12 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 			{
 				mRenameItem.FileSystemInfo.LastWriteTime = mLastWrite;
 			}
-			if (mAttrs != default(FileAttributes))
+			if (mAttrs != null)
 			{
-				mRenameItem.FileSystemInfo.Attributes = mAttrs;
+				mRenameItem.FileSystemInfo.Attributes = mAttrs.Value;
 				// Once written, the new attributes become the cached original, so later edits are
 				// made relative to them.
-				mOrgAttrs = mAttrs;
+				mOrgAttrs = mAttrs.Value;
 			}
 		}
 

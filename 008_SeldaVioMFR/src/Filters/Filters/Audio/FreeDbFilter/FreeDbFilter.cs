@@ -76,12 +76,12 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.FreeDbFilter
 		{
 			if ( SetArtist )
 			{
-				FilterApplyContext.SetPropertyValue(GroupID, "Artist", CDEntry.Artist);
+				FilterApplyContext.SetPropertyValue(GroupID, "Performers", CDEntry.Artist);
 			}
 
 			if ( SetAlbum )
 			{
-				FilterApplyContext.SetPropertyValue(GroupID, "Performers", CDEntry.Title);
+				FilterApplyContext.SetPropertyValue(GroupID, "Album", CDEntry.Title);
 			}
 
 			if ( SetYear )

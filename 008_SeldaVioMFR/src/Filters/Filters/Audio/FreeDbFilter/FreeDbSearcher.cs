@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -16,8 +17,11 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.FreeDbFilter
     public class FreeDbSearcher
     {
         private const string CONTENT_START = "1>freedb database search results</";
-        private const string QUERY_URL
-            = "http://www.freedb.org/freedb_search.php?";
+        /// <summary>
+        /// The search page's host; the app setting "FreedbSearchAddress" sets another one.
+        /// </summary>
+        public static string SearchAddress = ConfigurationManager.AppSettings["FreedbSearchAddress"] ?? "www.freedb.org";
+        private static string QUERY_URL { get { return "http://" + SearchAddress + "/freedb_search.php?"; } }
         private const string FULL_TEXT_SEARCH =
             "allfields=YES&allcats=YES&grouping=none&words=";
         private const string ARTIST_ALBUM_SEARCH =

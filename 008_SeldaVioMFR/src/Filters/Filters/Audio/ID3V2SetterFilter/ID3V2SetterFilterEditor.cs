@@ -154,7 +154,7 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.ID3V2SetterFilter
 			mBlockSyncFilter = true;
 			
 			// select field
-			foreach (ID3V2Field field in comboField.Items)
+			foreach (ID3V2FieldFPEditor.ID3V2Field field in comboField.Items)
 			{
 				if (field.ID == mFilter.FrameID)
 				{
@@ -177,7 +177,7 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.ID3V2SetterFilter
 			
 			// All three values are written together, whichever control changed, followed by one
 			// OnChanged call.
-			mFilter.FrameID = ((ID3V2Field)comboField.SelectedItem).ID;
+			mFilter.FrameID = ((ID3V2FieldFPEditor.ID3V2Field)comboField.SelectedItem).ID;
 			mFilter.FormatString = tbFormatString.Text;
 			mFilter.EmptyOnly = cbEmptyOnly.Checked;
 			mFilter.OnChanged();
