@@ -34,6 +34,9 @@ namespace MFR.Tests
 
 		private static RenameItemList NewSession(string Folder)
 		{
+			// A preview of the session before may still run; it shares ApplyContext.Current.
+			if (Context.Current != null)
+				Context.Current.RenameItemList.WaitForCalc(60000);
 			Context.Init();
 			new Adder("*.*", Context.Current.RenameItemList).AddPath(Folder);
 			return Context.Current.RenameItemList;
@@ -177,6 +180,9 @@ namespace MFR.Tests
 		public void MainWindowAddsDroppedFilesPreviewsDragsItemsOutAndApplies()
 		{
 			string dir = NewFolder("apple.txt", "banana.txt");
+			// A preview of the session before may still run; it shares ApplyContext.Current.
+			if (Context.Current != null)
+				Context.Current.RenameItemList.WaitForCalc(60000);
 			Context.Init();
 			MainForm form = new MainForm();
 			ListView lv = (ListView)typeof(MainForm).GetField("lvItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);

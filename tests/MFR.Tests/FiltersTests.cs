@@ -35,6 +35,9 @@ namespace MFR.Tests
 		/// </summary>
 		private static string[] Run(string[] Names, params Filter[] Filters)
 		{
+			// A preview of the session before may still run; it shares ApplyContext.Current.
+			if (Context.Current != null)
+				Context.Current.RenameItemList.WaitForCalc(60000);
 			Context.Init();
 			string dir = TempDir();
 			Adder ad = new Adder("*.*", null);

@@ -89,6 +89,9 @@ namespace MFR.Tests
 			File.WriteAllText(a, "");
 			File.WriteAllText(b, "");
 			File.WriteAllText(c, "");
+			// A preview of the session before may still run; it shares ApplyContext.Current.
+			if (Context.Current != null)
+				Context.Current.RenameItemList.WaitForCalc(60000);
 			Context.Init();
 			SeldaVio.MFR.Forms.MainForm form = new SeldaVio.MFR.Forms.MainForm();
 

@@ -36,6 +36,9 @@ namespace MFR.Tests
 
 		private static RenameItemList Run(string[] Paths, params Filter[] Filters)
 		{
+			// A preview of the session before may still run; it shares ApplyContext.Current.
+			if (Context.Current != null)
+				Context.Current.RenameItemList.WaitForCalc(60000);
 			Context.Init();
 			RenameItemList list = Context.Current.RenameItemList;
 			foreach (string p in Paths)
