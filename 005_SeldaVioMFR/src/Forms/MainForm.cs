@@ -576,8 +576,9 @@ namespace SeldaVio.MFR.Forms
 			{
 				ErrorMessageDlg.Show(this, "Failed to save the log of the session.", ex);
 			}
-			if (list.GetErrorCount(false) > 0)
-				MessageBox.Show(this, list.GetErrorCount(false) + " items could not be changed; see the log.", this.Text,
+			int failed = list.GetErrorCount(false);
+			if (failed > 0)
+				MessageBox.Show(this, failed + " items could not be changed; see the log.", this.Text,
 					MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			StartPreview();
 		}
