@@ -68,7 +68,8 @@ namespace SeldaVio.MFR
 		}
 
 		/// <summary>
-		/// The folder of the presets, a user setting; by default Presets in the user's data folder.
+		/// The folder of the presets, a user setting; by default Presets in the user's data folder,
+		/// created when missing.
 		/// </summary>
 		public string PresetPath
 		{
@@ -80,7 +81,7 @@ namespace SeldaVio.MFR
 						path = key.GetValue("PresetPath") as string;
 
 				if (path == null || path.Length == 0)
-					path = Path.Combine(DataPath, "Presets");
+					path = Directory.CreateDirectory(Path.Combine(DataPath, "Presets")).FullName;
 				return path;
 			}
 			set

@@ -1,12 +1,15 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SeldaVio.MFR;
 using SeldaVio.MFR.Apply;
 using SeldaVio.MFR.Filters;
+using SeldaVio.MFR.Format;
 using SeldaVio.MFR.Forms;
 using SeldaVio.MFR.Items;
 using SeldaVio.MFR.Presets;
@@ -135,16 +138,30 @@ namespace MFR.Tests
 		}
 
 		[Fact]
-		public void SortsByPresetSortFieldsFirstFieldFirstAndKeepsOrderOfEquals()
+		public void PresetKeepsWhitespaceSettingsAndSortsFirstFieldFirstKeepingOrderOfEquals()
 		{
 			string dir = NewFolder("b9.txt", "B10.txt", "a.txt", "c.doc");
 			RenameItemList list = NewSession(dir);
 			string file = Path.Combine(dir, "s.mfp");
 			Preset p = new Preset(file);
+			p.FilterList.Add(new CleanerFilter { InstanceName = "Cleaner" });
 			p.SortFields = new SortField[] { new SortField("Basic", "Extension", false), new SortField("Basic", "Name", false) };
 			p.Save();
 			p = new Preset(file);
 			p.Load();
+			Assert.Equal(" ", p.FilterList.Cast<CleanerFilter>().First().ReplaceWith);
+
+			// On a fresh home the preset folder is there before the preset dialogs open in it.
+			string config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "config"));
+			try
+			{
+				Assert.True(Directory.Exists(Context.Current.PresetPath));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+			}
 
 			list.Sort(p.SortFields);
 			Assert.Equal("c.doc a.txt B10.txt b9.txt", Names(list));
@@ -233,7 +250,30 @@ namespace MFR.Tests
 			Assert.True(File.Exists(Path.Combine(dir, "opple.txt")));
 			Assert.True(File.Exists(Path.Combine(dir, "bonono.txt")));
 			Assert.Single(Directory.GetFiles(Path.Combine(dir, "config", "SeldaVio", "MFR", "Logs")));
+
+			// Pointing at a parameter of the format editor's list shows its description in the status
+			// bar; clicking it puts it into the format string, and the preview follows.
 			list.WaitForCalc(Timeout.Infinite);
+			FormatterFilter ff = new FormatterFilter();
+			ff.FormatString = "-<file-name>";
+			Context.Current.AppliedFilters.Add(ff);
+			Call(form, "FillApplied", -1);
+			Call(form, "ShowEditor", ff);
+			// The editor shows the filter's settings once its window is made.
+			Assert.NotEqual(IntPtr.Zero, ff.GetEditor().Handle);
+			FormatEditor fe = FiltersTests.FormatEditors(form).First();
+			typeof(FormatEditor).GetProperty("Menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fe);
+			Hashtable menu = (Hashtable)typeof(FormatEditor).GetField("mMenuHt", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fe);
+			MenuItem counter = menu.Keys.Cast<MenuItem>().First(mi => menu[mi] is CounterFormattingParameter);
+			counter.PerformSelect();
+			StatusBar sb = (StatusBar)typeof(MainForm).GetField("statusBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			Assert.Equal(((FormattingParameter)menu[counter]).FormattingParameterInfo.ShortDesc, sb.Panels[0].Text);
+			fe.TextBox.Select(0, 0);
+			counter.PerformClick();
+			list.WaitForCalc(Timeout.Infinite);
+			Call(form, "FillItems");
+			Assert.Equal("1-opple.txt", lv.Items[0].SubItems[1].Text);
+			Assert.StartsWith("2 items", sb.Panels[0].Text);
 			form.Dispose();
 			Directory.Delete(dir, true);
 		}

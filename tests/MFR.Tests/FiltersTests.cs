@@ -116,6 +116,11 @@ namespace MFR.Tests
 			// The chosen space character holds for the filters after it.
 			Assert.Equal("a\u2013b\u2013c.txt", Run1("a b_c  .txt", new SpaceCharFilter { DefSpace = false, DefCustom = true, DefCustomChar = '\u2013' }, new RightTrimSpacesFilter()));
 			Assert.Equal("x - y, z.txt", Run1("x-y,z.txt", new SpaceAroundFilter(), new SpaceAfterFilter()));
+			// On a third token that two-word names lack, it has no Apply, so no AfterApply either.
+			SpaceCharFilter third = new SpaceCharFilter();
+			third.ApplyTarget.ApplyPart = SeldaVio.MFR.Props.ApplyPart.Token;
+			third.ApplyTarget.TokenNum = 3;
+			Assert.Equal(new[] { "Aa Bb.txt", "Cc Dd.txt", "Ee Ff.txt" }, Run(new[] { "aa bb.txt", "cc dd.txt", "ee ff.txt" }, new LettersCaseFilter(), third));
 			Assert.StartsWith("error: Space character not defined", Run1("a.txt", new SpaceCharFilter { DefSpace = false, DefCustom = true, DefCustomChar = '\0' }));
 		}
 
@@ -142,7 +147,7 @@ namespace MFR.Tests
 			Assert.Equal("07 8 x9.txt", Run1("7 8 x9.txt", new FixLZFilter()));
 		}
 
-		private static IEnumerable<FormatEditor> FormatEditors(Control c)
+		internal static IEnumerable<FormatEditor> FormatEditors(Control c)
 		{
 			foreach (Control child in c.Controls)
 			{
@@ -220,10 +225,8 @@ namespace MFR.Tests
 				copy.SetFormatString(fp.GetFormatString());
 				Assert.Equal(fp.GetFormatString(), copy.GetFormatString());
 			}
-			// The largest size unit, TB, is one of them.
-			SizeFormattingParameter size = new SizeFormattingParameter();
-			size.SetFormatString("file-size:5,2");
-			Assert.Equal("file-size:5,2", size.GetFormatString());
+			// The size units are those that the size editor lists, Automatic to GB.
+			Assert.Contains("Must be within the range 0-4", Assert.ThrowsAny<Exception>(() => new SizeFormattingParameter().SetFormatString("file-size:5,2")).Message);
 		}
 	}
 }

@@ -54,6 +54,14 @@ namespace MFR.Tests
 			Assert.NotNull(Context.Current);
 			Assert.NotNull(WinContext.Current.OptionsForm);
 
+			// A file list that is not there is reported the same way, and the window stays.
+			MethodInfo addPaths = main_.GetType().GetMethod("AddPaths", BindingFlags.NonPublic | BindingFlags.Instance);
+			main_.BeginInvoke(new MethodInvoker(() => addPaths.Invoke(main_, new object[] { new string[] { "/filelist:" + Path.GetRandomFileName() } })));
+			WaitFor(() => (error_ = FindOpenForm("ErrorMessageDlg")) != null, "file list error dialog");
+			main_.Invoke(new MethodInvoker(error_.Close));
+			WaitFor(() => FindOpenForm("ErrorMessageDlg") == null, "file list error dialog closed");
+			Assert.True(main_.Visible);
+
 			// Tools > Options opens the options dialog over the main window.
 			MenuItem options = main_.Menu.MenuItems[2].MenuItems[0];
 			main_.BeginInvoke(new MethodInvoker(options.PerformClick));

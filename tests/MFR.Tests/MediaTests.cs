@@ -302,6 +302,12 @@ namespace MFR.Tests
 				Assert.Equal(new object[] { "Art", "b", "Alb", 8u, "Orchestra" },
 					new object[] { f.Tag.FirstPerformer, f.Tag.Title, f.Tag.Album, f.Tag.Track, f.Tag.FirstAlbumArtist });
 
+			// A field set to the value it holds changes nothing, the tag's version neither.
+			ID3V2SetterFilter same = new ID3V2SetterFilter();
+			same.FrameID = "TIT2";
+			same.FormatString = "Song";
+			Assert.Equal(0, Run(new[] { Mp3("c.mp3", false, true) }, same).GetChangedCount());
+
 			Run(new[] { a }, new AudioTagRemoverFilter()).Apply();
 			using (TagLib.File f = TagLib.File.Create(a))
 				Assert.Equal(TagLib.TagTypes.None, f.TagTypesOnDisk);

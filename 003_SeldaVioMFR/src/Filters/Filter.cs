@@ -141,6 +141,7 @@ namespace SeldaVio.MFR.Filters
 
 			// Clean extra <?xml...> tag without use of regex
 			System.Xml.XmlDocument xd = new System.Xml.XmlDocument();
+			xd.PreserveWhitespace = true;
 			xd.LoadXml(sw.ToString());
 			return xd.DocumentElement.OuterXml;
 		}
@@ -187,7 +188,7 @@ namespace SeldaVio.MFR.Filters
 			System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(GetType(), pOverrides);
 
 			System.IO.StringReader sr = new System.IO.StringReader(node.OuterXml);
-			return (Filter)xs.Deserialize(sr);
+			return (Filter)xs.Deserialize(new System.Xml.XmlTextReader(sr));
 		}
 
 		/// <summary>

@@ -193,7 +193,7 @@ namespace SeldaVio.MFR.Items
 		/// <summary>
 		/// Runs the filters in order over one item. Custom-apply filters change the item through
 		/// Apply(); the others get their target's part of the value. Each BeforeApply is matched by
-		/// an AfterApply, in reverse order, after the last filter, so a filter's settings hold for
+		/// an AfterApply unless the filter's target part is missing, in reverse order, after the last filter, so a filter's settings hold for
 		/// the filters after it. The first error stops the item and becomes its preview error,
 		/// before the groups' own.
 		/// </summary>
@@ -217,9 +217,13 @@ namespace SeldaVio.MFR.Items
 
 					string name, prefix, suffix;
 					f.ApplyTarget.GetValue(out name, out prefix, out suffix);
-					// No such range or token in this value: the filter leaves it as it is.
+					// No such range or token in this value: the filter leaves it as it is, and with no
+					// Apply it gets no AfterApply.
 					if (name == null)
+					{
+						begun.Pop();
 						continue;
+					}
 					f.Apply(ref name);
 					f.ApplyTarget.SetValue(name, prefix, suffix);
 				}

@@ -35,6 +35,7 @@ namespace SeldaVio.MFR.Presets
 		public void Load()
 		{
 			XmlDocument doc = new XmlDocument();
+			doc.PreserveWhitespace = true;
 			doc.Load(mFileName);
 
 			FilterList = new FilterList();

@@ -51,6 +51,7 @@ namespace SeldaVio.MFR.Forms
 		private System.Windows.Forms.ColumnHeader chNewName;
 		private System.Windows.Forms.ColumnHeader chError;
 		private System.Windows.Forms.StatusBar statusBar;
+		private System.Windows.Forms.StatusBarPanel sbpInfo;
 		private System.Windows.Forms.Timer tmrPreview;
 
 		// Arguments received so far, per sender tag.
@@ -93,6 +94,7 @@ namespace SeldaVio.MFR.Forms
 			this.chNewName = new System.Windows.Forms.ColumnHeader();
 			this.chError = new System.Windows.Forms.ColumnHeader();
 			this.statusBar = new System.Windows.Forms.StatusBar();
+			this.sbpInfo = new System.Windows.Forms.StatusBarPanel();
 			this.tmrPreview = new System.Windows.Forms.Timer(this.components);
 			this.SuspendLayout();
 			// 
@@ -248,6 +250,10 @@ namespace SeldaVio.MFR.Forms
 			// statusBar
 			// 
 			this.statusBar.Name = "statusBar";
+			this.statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+				this.sbpInfo});
+			this.statusBar.ShowPanels = true;
+			this.sbpInfo.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
 			// 
 			// tmrPreview
 			// 
@@ -428,20 +434,18 @@ namespace SeldaVio.MFR.Forms
 		/// </summary>
 		private void AddPaths(string[] Args)
 		{
-			string[] Paths = GetPaths(Args);
-			if (Paths.Length == 0)
-				return;
-
 			Adder ad = new Adder("*.*", null);
 			try
 			{
-				foreach (string path in Paths)
+				foreach (string path in GetPaths(Args))
 					ad.AddPath(path);
 			}
 			catch (Exception ex)
 			{
 				ErrorMessageDlg.Show(this, "Cannot add items.", ex);
 			}
+			if (ad.RenameItemList.Count == 0)
+				return;
 			Context.Current.RenameItemList.InsertListAt(ad.RenameItemList, Context.Current.RenameItemList.Count);
 			StartPreview();
 		}
@@ -552,7 +556,7 @@ namespace SeldaVio.MFR.Forms
 				lvItems.Items.Add(lvi);
 			}
 			lvItems.EndUpdate();
-			statusBar.Text = string.Format("{0} items, {1} to change, {2} with errors",
+			sbpInfo.Text = string.Format("{0} items, {1} to change, {2} with errors",
 				list.Count, list.GetChangedCount(), list.GetErrorCount(true));
 		}
 

@@ -241,7 +241,7 @@ namespace SeldaVio.MFR.Format
             {
                 Reader.ReadInitial(this.FormattingParameterInfo.Initial);
 
-                int _SizeMeasuringUnit = Reader.ReadNumericParam("size-measuring-unit", 0, 5);
+                int _SizeMeasuringUnit = Reader.ReadNumericParam("size-measuring-unit", 0, 4);
                 this.SizeMeasuringUnit = (SizeMeasuringUnit)_SizeMeasuringUnit;
 
                 // The number of digits after the point. The format uses '#', so trailing zeros are

@@ -153,6 +153,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
       if (!(pTarget is ID3v2TagInfo))
         throw new ArgumentException();
       base.copyTo(pTarget);
+      ((ID3v2TagInfo)pTarget).mV2SubVersion = mV2SubVersion;
       if (mTag != null)
         ((ID3v2TagInfo)pTarget).mTag = new ID3v2Tag(mTag);
     }
