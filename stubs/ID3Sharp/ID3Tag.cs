@@ -25,15 +25,40 @@ namespace ID3Sharp
 	/// </summary>
 	public abstract class ID3Tag
 	{
-		public abstract string Album { get; set; }
+		/// <summary>
+		/// The TagLib tag that holds the fields.
+		/// </summary>
+		protected abstract TagLib.Tag TagLibTag { get; }
+
+		public string Album
+		{
+			get { return TagLibTag.Album ?? string.Empty; }
+			set { TagLibTag.Album = EmptyToNull(value); }
+		}
 
 		public abstract string Artist { get; set; }
 
-		public abstract string Title { get; set; }
+		public string Title
+		{
+			get { return TagLibTag.Title ?? string.Empty; }
+			set { TagLibTag.Title = EmptyToNull(value); }
+		}
 
-		public abstract string Comments { get; set; }
+		public string Comments
+		{
+			get { return TagLibTag.Comment ?? string.Empty; }
+			set { TagLibTag.Comment = EmptyToNull(value); }
+		}
 
-		public abstract string Year { get; set; }
+		public string Year
+		{
+			get { return TagLibTag.Year == 0 ? string.Empty : TagLibTag.Year.ToString(); }
+			set
+			{
+				uint year;
+				TagLibTag.Year = uint.TryParse(value, out year) ? year : 0;
+			}
+		}
 
 		public abstract string Genre { get; set; }
 

@@ -29,10 +29,9 @@ namespace ID3Sharp
 			mTag = pTag;
 		}
 
-		public override string Album
+		protected override TagLib.Tag TagLibTag
 		{
-			get { return mTag.Album ?? string.Empty; }
-			set { mTag.Album = EmptyToNull(value); }
+			get { return mTag; }
 		}
 
 		/// <summary>
@@ -42,28 +41,6 @@ namespace ID3Sharp
 		{
 			get { return string.Join(";", mTag.Performers); }
 			set { mTag.Performers = value == null ? new string[0] : new string[] {value}; }
-		}
-
-		public override string Title
-		{
-			get { return mTag.Title ?? string.Empty; }
-			set { mTag.Title = EmptyToNull(value); }
-		}
-
-		public override string Comments
-		{
-			get { return mTag.Comment ?? string.Empty; }
-			set { mTag.Comment = EmptyToNull(value); }
-		}
-
-		public override string Year
-		{
-			get { return mTag.Year == 0 ? string.Empty : mTag.Year.ToString(); }
-			set
-			{
-				uint year;
-				mTag.Year = uint.TryParse(value, out year) ? year : 0;
-			}
 		}
 
 		/// <summary>

@@ -35,12 +35,19 @@ namespace MFR.Tests
 			return dir;
 		}
 
-		private static RenameItemList NewSession(string Folder)
+		/// <summary>
+		/// A new session; a preview of the one before may still run, and it shares ApplyContext.Current.
+		/// </summary>
+		internal static void NewContext()
 		{
-			// A preview of the session before may still run; it shares ApplyContext.Current.
 			if (Context.Current != null)
 				Context.Current.RenameItemList.WaitForCalc(60000);
 			Context.Init();
+		}
+
+		private static RenameItemList NewSession(string Folder)
+		{
+			NewContext();
 			new Adder("*.*", Context.Current.RenameItemList).AddPath(Folder);
 			return Context.Current.RenameItemList;
 		}
@@ -197,10 +204,7 @@ namespace MFR.Tests
 		public void MainWindowAddsDroppedFilesPreviewsDragsItemsOutAndApplies()
 		{
 			string dir = NewFolder("apple.txt", "banana.txt");
-			// A preview of the session before may still run; it shares ApplyContext.Current.
-			if (Context.Current != null)
-				Context.Current.RenameItemList.WaitForCalc(60000);
-			Context.Init();
+			NewContext();
 			MainForm form = new MainForm();
 			ListView lv = (ListView)typeof(MainForm).GetField("lvItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 			// The list selects only with a window handle; making it does not load the form.

@@ -35,10 +35,7 @@ namespace MFR.Tests
 		/// </summary>
 		private static string[] Run(string[] Names, params Filter[] Filters)
 		{
-			// A preview of the session before may still run; it shares ApplyContext.Current.
-			if (Context.Current != null)
-				Context.Current.RenameItemList.WaitForCalc(60000);
-			Context.Init();
+			EngineTests.NewContext();
 			string dir = TempDir();
 			Adder ad = new Adder("*.*", null);
 			foreach (string n in Names)

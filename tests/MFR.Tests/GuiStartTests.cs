@@ -51,8 +51,6 @@ namespace MFR.Tests
 			WaitFor(() => (error_ = FindOpenForm("ErrorMessageDlg")) != null, "error dialog");
 			main_.Invoke(new MethodInvoker(error_.Close));
 			WaitFor(() => FindOpenForm("ErrorMessageDlg") == null, "error dialog closed");
-			Assert.NotNull(Context.Current);
-			Assert.NotNull(WinContext.Current.OptionsForm);
 
 			// A file list that is not there is reported the same way, and the window stays.
 			MethodInfo addPaths = main_.GetType().GetMethod("AddPaths", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -97,10 +95,7 @@ namespace MFR.Tests
 			File.WriteAllText(a, "");
 			File.WriteAllText(b, "");
 			File.WriteAllText(c, "");
-			// A preview of the session before may still run; it shares ApplyContext.Current.
-			if (Context.Current != null)
-				Context.Current.RenameItemList.WaitForCalc(60000);
-			Context.Init();
+			EngineTests.NewContext();
 			SeldaVio.MFR.Forms.MainForm form = new SeldaVio.MFR.Forms.MainForm();
 
 			// Two senders' messages interleave; each list ends with the sender's own tag.

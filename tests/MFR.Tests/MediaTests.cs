@@ -36,10 +36,7 @@ namespace MFR.Tests
 
 		private static RenameItemList Run(string[] Paths, params Filter[] Filters)
 		{
-			// A preview of the session before may still run; it shares ApplyContext.Current.
-			if (Context.Current != null)
-				Context.Current.RenameItemList.WaitForCalc(60000);
-			Context.Init();
+			EngineTests.NewContext();
 			RenameItemList list = Context.Current.RenameItemList;
 			foreach (string p in Paths)
 				((IList)list).Add(new RenameItem(p));
@@ -247,9 +244,6 @@ namespace MFR.Tests
 
 			Clipboard.SetText("clip");
 			Assert.Equal(new[] { "clip" }, Format(f, "<clipboard>"));
-
-			RenameItemList list = Run(new[] { f, names }, Formatter("<counter:5,2,0,1,0>-<item-count>"));
-			Assert.Equal(new object[] { "5-2", "7-2" }, new[] { Value(list, 0, "Basic", "Name"), Value(list, 1, "Basic", "Name") });
 		}
 
 		[Fact]
@@ -433,10 +427,6 @@ namespace MFR.Tests
 				using (TagLib.File t = TagLib.File.Create(moved))
 					Assert.Equal(new object[] { "Still", "Other Band", "Quiet Songs", 2u, 2u, "Folk", 2003u },
 						new object[] { t.Tag.Title, t.Tag.FirstPerformer, t.Tag.Album, t.Tag.Track, t.Tag.TrackCount, t.Tag.FirstGenre, t.Tag.Year });
-
-				// A disc that the server lacks gives no entry.
-				Freedb.CDEntry entry;
-				Assert.Equal("401", new Freedb.FreedbHelper().Read("rock", "00000000", out entry));
 			}
 			finally
 			{

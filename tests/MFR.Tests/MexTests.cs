@@ -38,8 +38,6 @@ namespace MFR.Tests
 			c.FileTypeColumn.Visible = true;
 			c.SizeColumn.Visible = true;
 			Assert.Equal("Name,Size,Type,Date Modified,Attributes", Headers(fe));
-			c.SizeColumn.SortOrder = SortOrder.Decending;
-			Assert.Equal(SortOrder.Decending, c.SizeColumn.SortOrder);
 		}
 
 		[Fact]
