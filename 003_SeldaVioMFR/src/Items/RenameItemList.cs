@@ -193,8 +193,9 @@ namespace SeldaVio.MFR.Items
 		/// <summary>
 		/// Runs the filters in order over one item. Custom-apply filters change the item through
 		/// Apply(); the others get their target's part of the value. Each BeforeApply is matched by
-		/// an AfterApply unless the filter's target part is missing, in reverse order, after the last filter, so a filter's settings hold for
-		/// the filters after it. The first error stops the item and becomes its preview error,
+		/// an AfterApply, in reverse order, after the last filter, so a filter's settings hold for
+		/// the filters after it; only where the filter's target part is missing does it get no
+		/// Apply and no AfterApply. The first error stops the item and becomes its preview error,
 		/// before the groups' own.
 		/// </summary>
 		private void CalcItem(RenameItem ri, ArrayList filters)
