@@ -250,38 +250,38 @@ namespace SeldaVio.MEX.Explorer
 		/// A folder which represents the file system directory that serves as a repository for music 
 		/// files common to all users
 		/// </summary>
-		CommonMusic = 50,
+		CommonMusic = 53,
 		/// <summary>
 		/// A folder which represents the file system directory that serves as a repository for image 
 		/// files common to all users
 		/// </summary>
-		CommonPictures = 51,
+		CommonPictures = 54,
 		/// <summary>
 		/// A folder which represents the file system directory that serves as a repository for video 
 		/// files common to all users
 		/// </summary>
-		CommonVideo = 52,
+		CommonVideo = 55,
 		/// <summary>
 		/// A folder which represents the file system directory that contains resource data
 		/// </summary>
-		Resources = 53,
+		Resources = 56,
 		/// <summary>
 		/// A folder which represents the file system directory that contains localized resource data
 		/// </summary>
-		LocalizedResources = 54,
+		LocalizedResources = 57,
 		/// <summary>
 		/// A folder which represents the link folder that contais links for common tasks
 		/// </summary>
-		OEMLinks = 55,
+		OEMLinks = 58,
 		/// <summary>
 		/// A folder which is used to store temporary file-staging area when writing files to CD
 		/// </summary>
-		CDBurnData = 56,
+		CDBurnData = 59,
 		/// <summary>
 		/// Computers Near Me folder which represents a view into the user's physical network 
 		/// neighborhood
 		/// </summary>
-		ComputersNearMe = 57,
+		ComputersNearMe = 61,
 	}
 	#endregion
 
