@@ -20,7 +20,7 @@ namespace SeldaVio.MEX.Explorer
 		internal Column Clone()
 		{
 			Column col = new Column(this.pCol);
-			col.SortOrder = this.SortOrder;
+			col.pSortOrder = this.pSortOrder;
 			col.pVisible = this.pVisible;
 			col.pExplorer = this.pExplorer;
 			col.pIndex = this.pIndex;
