@@ -316,7 +316,7 @@ namespace SeldaVio.MEX.Explorer
 		{
 			GetAttributeOfFlags saof;
 			sfParent.GetAttributesOf(1 , IDL, out saof);
-			return attr == saof;
+			return saof.Equals(saof | attr);
 		}
 
 		internal bool IsFileSystemAncestor()
