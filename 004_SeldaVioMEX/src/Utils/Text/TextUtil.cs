@@ -105,7 +105,7 @@ namespace SeldaVio.MEX.Utils.Text
 
 			WindowsAPI.DrawText(hdc, text, text.Length, ref rc, 
 				DrawTextFormatFlags.DT_SINGLELINE | DrawTextFormatFlags.DT_LEFT
-				| DrawTextFormatFlags.DT_WORD_ELLIPSIS | DrawTextFormatFlags.DT_MODIFYSTRING);
+				| DrawTextFormatFlags.DT_WORD_ELLIPSIS);
 
 			WindowsAPI.SelectObject(hdc, old);
 			WindowsAPI.DeleteObject(hFont);
