@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace SeldaVio.MEX.Utils.Win32
 {
@@ -35,7 +36,9 @@ namespace SeldaVio.MEX.Utils.Win32
 				// Cleanup unmanaged resources
 				if (this.iUnknown != null)
 				{
-					this.iUnknown.Release();
+					IntPtr pUnknown = Marshal.GetIUnknownForObject(this.iUnknown);
+					Marshal.Release(pUnknown);
+					Marshal.Release(pUnknown);
 					this.iUnknown = null;
 				}
 			}
