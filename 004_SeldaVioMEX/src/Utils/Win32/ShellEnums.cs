@@ -52,13 +52,13 @@ namespace SeldaVio.MEX.Utils.Win32
 		// Item is read-only.
 		SFGAO_READONLY = 0x00040000,
 		// Item is displayed ghosted
-		SFGAO_GHOSTED = 0x00080000,
+		SFGAO_GHOSTED = 0x00008000,
 
 		// Hidden object.
 		SFGAO_HIDDEN = 0x00080000,
 		
 		/// <summary>
-		/// This is 0x10000 | 0x20000 | 0x40000 | 0x80000 = 0xF0000.
+		/// This is 0x10000 | 0x20000 | 0x40000 | 0x8000 | 0x80000 = 0xF8000.
 		/// </summary>
 		SFGAO_DISPLAYATTRMASK = SFGAO_LINK | SFGAO_SHARE 
 			| SFGAO_READONLY | SFGAO_GHOSTED
