@@ -101,7 +101,7 @@ namespace SeldaVio.MEX.Utils.Win32
 			ImageListDrawFlags flags);
 
 		[DllImport("Shlwapi.dll")]
-		public static extern bool PathIsSystemFolder(string pszPath, long dwAttrb);
+		public static extern bool PathIsSystemFolder(string pszPath, uint dwAttrb);
 
 		[DllImport("Shlwapi.dll")]
 		public static extern bool PathMatchSpec(string pszFileParam, string pszSpec);
@@ -112,7 +112,7 @@ namespace SeldaVio.MEX.Utils.Win32
 		[DllImport("Shlwapi.dll")]
 		public static extern UInt32 StrRetToStr(ref STRRET strRet, IntPtr idList, out IntPtr ppszName);
 
-		[DllImport("Shlwapi.dll")]
+		[DllImport("Shell32.dll")]
 		public static extern IntPtr ILGetNext(IntPtr pidl);
 
 		/// <summary>
