@@ -50,7 +50,12 @@ namespace SeldaVio.MFR
 		{
 			// A random id in 20000..20999 tags every message of this transfer, so a receiver can
 			// keep concurrent senders apart.
-			int handle = new Random().Next(20000, 21000);
+			Random rnd = new Random();
+			string all = string.Concat(args);
+			int handle;
+			do
+				handle = rnd.Next(20000, 21000);
+			while (all.IndexOf((char)handle) >= 0);
 
 			foreach (string s in args)
 			{
