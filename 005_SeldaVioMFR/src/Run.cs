@@ -133,6 +133,10 @@ namespace SeldaVio.MFR
 			// concurrent senders' character streams apart.
 			Random gen = new Random();
 			int handle = gen.Next(20000,21000);
+			// Step to a handle that matches no character of the arguments.
+			string allArgs = string.Join("",args);
+			for (int i = 0; i < 1000 && allArgs.IndexOf((char)handle) >= 0; i++)
+				handle = 20000 + (handle - 20000 + 1) % 1000;
 			foreach (string arg in args)
 			{
 				foreach (char c in arg)
