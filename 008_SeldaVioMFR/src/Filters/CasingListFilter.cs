@@ -41,9 +41,9 @@ namespace SeldaVio.MFR.Filters
 		{
 			base.BeforeGroupApply();
 
-			// The list is read only once and reused until LoadWords is called again. After a
-			// failed load, nothing is re-read and the error below is thrown instead.
-			if ((null == mWordList) && (!mWordListError))
+			// The list is read only once and reused until LoadWords is called again. While no
+			// list is loaded, the file is read again before each group.
+			if (null == mWordList)
 			{
 				try
 				{
