@@ -422,7 +422,7 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.AudioTagSetterFilter
 			// NumericUpDown throws.
 			spinTrack.Value = mFilter.TrackNum;
 			spinYear.Value = mFilter.Year;
-			comboGenre.SelectedItem = mFilter.Genre;
+			comboGenre.Text = mFilter.Genre;
 			tbArtist.FormatString = mFilter.Artist;
 			tbTitle.FormatString = mFilter.Title;
 			tbAlbum.FormatString = mFilter.Album;
@@ -508,7 +508,17 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.AudioTagSetterFilter
 
 		private void DoMp3Drop(string pFullPath)
 		{
-			var f = TagLib.File.Create(pFullPath);
+			TagLib.File f;
+			try
+			{
+				f = TagLib.File.Create(pFullPath);
+			}
+			catch (Exception)
+			{
+				MessageBox.Show(this, @"No valid tag in " + pFullPath, @"ID3 Setter Filter", MessageBoxButtons.OK,
+				                MessageBoxIcon.Warning);
+				return;
+			}
 			// On a possibly corrupt file, warn and leave the filter unchanged.
 			if(f.PossiblyCorrupt)
 			{
