@@ -102,7 +102,8 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.FreeDbFilter
                 CDEntry ce;
                 // One server read per unique id, so many hits mean many round trips.
                 fhelper.Read(category, cd_id, out ce);
-                cds.Add(ce);
+                if (ce != null)
+                    cds.Add(ce);
             }
 
             return cds.ToArray();
