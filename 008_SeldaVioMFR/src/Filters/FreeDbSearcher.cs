@@ -112,7 +112,8 @@ namespace SeldaVio.MFR.Filters
 
 				CDEntry foundEntry = new CDEntry();
 				// One Read per id, so the number of server calls grows with the number of results.
-				fh.Read(cat, id, out foundEntry);
+				string result = fh.Read(cat, id, out foundEntry);
+				if (result != FreedbHelper.ResponseCodes.CODE_210 || foundEntry == null) continue;
 				Ret.Add(foundEntry);
 			}
 
