@@ -118,6 +118,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
                 return;
             }
 
+            if (mException != null)
+                return;
             var propInfo = mTag.GetType().GetProperty(pPropertyKey);
             // String-array properties such as Performers take one string split on ';', so "A;B"
             // becomes two entries; other types go through Convert.ChangeType, which throws on text
