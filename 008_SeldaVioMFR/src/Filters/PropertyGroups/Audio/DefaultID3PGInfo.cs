@@ -26,13 +26,13 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
       // Add List of PropInfos
       list.Add(new PropInfo(mName, "Exist", "Tag Exist" + TAG, 
         "Is V1 tag exist", PropertyType.Bool, 20));
-      list.Add(new PropInfo(mName, "Artist", "Artist" + TAG, "Artist" + DESC1, PropertyType.Bool, 110));
-      list.Add(new PropInfo(mName, "Title", "Title" + TAG, "Title" + DESC1, PropertyType.Bool, 110));
-      list.Add(new PropInfo(mName, "Album", "Album" + TAG, "Album" + DESC1, PropertyType.Bool, 110));
-      list.Add(new PropInfo(mName, "Year", "Year" + TAG, "Year" + DESC1, PropertyType.Bool, 60));
-      list.Add(new PropInfo(mName, "Genre", "Genre" + TAG, "Genre" + DESC1, PropertyType.Bool, 80));
-      list.Add(new PropInfo(mName, "Comment", "Comment" + TAG, "Comment" + DESC1, PropertyType.Bool, 110));
-      PropInfo trackPropInfo = new PropInfo(mName, "Track", "Track Number" + TAG, "Track number" + DESC1, PropertyType.Bool, 40);
+      list.Add(new PropInfo(mName, "Artist", "Artist" + TAG, "Artist" + DESC1, PropertyType.String, 110));
+      list.Add(new PropInfo(mName, "Title", "Title" + TAG, "Title" + DESC1, PropertyType.String, 110));
+      list.Add(new PropInfo(mName, "Album", "Album" + TAG, "Album" + DESC1, PropertyType.String, 110));
+      list.Add(new PropInfo(mName, "Year", "Year" + TAG, "Year" + DESC1, PropertyType.String, 60));
+      list.Add(new PropInfo(mName, "Genre", "Genre" + TAG, "Genre" + DESC1, PropertyType.String, 80));
+      list.Add(new PropInfo(mName, "Comment", "Comment" + TAG, "Comment" + DESC1, PropertyType.String, 110));
+      PropInfo trackPropInfo = new PropInfo(mName, "Track", "Track Number" + TAG, "Track number" + DESC1, PropertyType.String, 40);
       // Numeric sort, so track 10 sorts after track 9, not after track 1.
       trackPropInfo.UseNumericSort = true;
       list.Add(trackPropInfo);
