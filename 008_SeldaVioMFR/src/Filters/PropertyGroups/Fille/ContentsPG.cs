@@ -8,6 +8,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 	{
 		private string mOrgText;
 		private string mCurText;
+		private System.Text.Encoding mEncoding = System.Text.Encoding.Default;
 		protected override void onInit()
 		{
 			mOrgText = null;
@@ -36,6 +37,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 
 			using (StreamReader sr = new StreamReader(mRenameItem.FullPath, System.Text.Encoding.Default))
 			{
+				sr.Peek();
+				mEncoding = sr.CurrentEncoding;
 				if (ApplyContext.Current.RenameInfo.IsPreview)
 				{
 					// In preview at most 200 characters are shown, for example 200 of a
@@ -77,9 +80,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 			if (mCurText == mOrgText)
 				return;
 
-			// Overwrites the whole file using the system default ANSI encoding, the same encoding
-			// used to read it.
-			StreamWriter sw = new StreamWriter(mRenameItem.FullPath, false, System.Text.Encoding.Default);
+			// Overwrites the whole file using the encoding detected when it was read.
+			StreamWriter sw = new StreamWriter(mRenameItem.FullPath, false, mEncoding);
 			sw.Write(mCurText);
 			sw.Close();
 			// Resets both texts, so the next read loads what was just written.
