@@ -213,6 +213,11 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
 		{
 			object mValue;
 
+			if (mException != null)
+			{
+				return;
+			}
+
 			// The key must be a public property of the Tag; otherwise GetProperty returns null and
 			// this line throws.
 			Type propType = mTag.GetType().GetProperty(pPropertyKey).PropertyType;
