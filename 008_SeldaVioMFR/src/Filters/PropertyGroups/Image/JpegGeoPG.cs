@@ -127,8 +127,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
       double minute = Double.Parse(match.Groups["min"].Value);
       double second = Double.Parse(match.Groups["sec"].Value);
       double ret = degree + minute / 60 + second / 3600;
-      // The pos group can match an empty string, so Value[0] throws when there is no letter.
-      if(match.Groups["pos"].Success)
+      // The pos group can match an empty string, so its length is checked before reading Value[0].
+      if(match.Groups["pos"].Success && match.Groups["pos"].Value.Length > 0)
       {
         switch(match.Groups["pos"].Value[0])
         {
