@@ -29,7 +29,7 @@ namespace SeldaVio.MFR.Filters
 		public static void OnTrimHelperDragEnter(DragEventArgs e)
 		{
 			// The effect is left unset for any other data, so the drop is refused.
-			if (DragDataIsRenameItem(e.Data) || e.Data.GetDataPresent(typeof(string)))
+			if (DragDataIsRenameItem(e.Data) || e.Data.GetDataPresent(typeof(string)) || e.Data.GetDataPresent("FileDrop"))
 			{
 				e.Effect = DragDropEffects.Copy;
 			}
