@@ -32,7 +32,7 @@ namespace SeldaVio.MFR.Format
             if (s == null) return null;
             // Line feeds become spaces so that multi-line clipboard text still gives a single-line
             // name.
-            return s.Replace("\n", " ");
+            return s.Replace("\r\n", " ").Replace("\r", " ").Replace("\n", " ");
         }
     }
 }
