@@ -11,7 +11,7 @@ namespace SeldaVio.MFR.Props
             mPropInfos = new PropInfo[1];
             // The only property. Writing it replaces the whole file content through
             // ContentsPG.Apply.
-            mPropInfos[0] = new PropInfo("Extended", "Contents", "File Contents",
+            mPropInfos[0] = new PropInfo("Contents", "Contents", "File Contents",
     "File Contents (Overwrite)", PropertyType.Text, 250);                
 		}
 
