@@ -15,6 +15,7 @@ namespace SeldaVio.MFR.Props
 		private long	 mOrgSize;
 		private FileAttributes mAttrs, mOrgAttrs;
 		private string mAttrString;
+		private bool mAttrsSet;
 		private int mFileCount;
 
 		protected override void onInitValues()
@@ -35,6 +36,7 @@ namespace SeldaVio.MFR.Props
 			mCreation = DateTime.MinValue;
 			mLastWrite = DateTime.MinValue;
 			mAttrs = 0;
+			mAttrsSet = false;
 			mAttrString = null;
 
 			// Checked on every preview start, so a missing item fails before any value is read.
@@ -253,6 +255,7 @@ namespace SeldaVio.MFR.Props
 			}
 			else if (PropertyKey == "Attrs")
 			{
+				mAttrsSet = true;
 				if (Value is FileAttributes)
 					mAttrs = (FileAttributes)Value;
 				else
@@ -281,7 +284,7 @@ namespace SeldaVio.MFR.Props
 			if (mLastWrite != DateTime.MinValue)
 				mRI.FileSystemInfo.LastWriteTime = mLastWrite;
 
-			if ((int)mAttrs != 0)
+			if (mAttrsSet)
 			{
 				mRI.FileSystemInfo.Attributes = mAttrs;
 
