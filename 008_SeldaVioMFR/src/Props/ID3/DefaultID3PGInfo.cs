@@ -22,19 +22,19 @@ namespace SeldaVio.MFR.Props.ID3
 
             string s1 = " info in ID3v1 or ID3v2 Tag (for MP3 file)";
             arrProps.Add(new PropInfo(mName, "Artist", "Artist" + historyPostFix, "Artist" + s1,
-                PropertyType.Boolean, 110));
+                PropertyType.String, 110));
             arrProps.Add(new PropInfo(mName, "Title", "Title" + historyPostFix, "Title" + s1,
-                PropertyType.Boolean, 110));
+                PropertyType.String, 110));
             arrProps.Add(new PropInfo(mName, "Album", "Album" + historyPostFix, "Album" + s1,
-                PropertyType.Boolean, 110));
+                PropertyType.String, 110));
             arrProps.Add(new PropInfo(mName, "Year", "Year" + historyPostFix, "Year" + s1,
-                PropertyType.Boolean, 60));
+                PropertyType.String, 60));
             arrProps.Add(new PropInfo(mName, "Genre", "Genre" + historyPostFix, "Genre" + s1,
-                PropertyType.Boolean, 80));
+                PropertyType.String, 80));
             arrProps.Add(new PropInfo(mName, "Comment", "Comment" + historyPostFix, "Comment" + s1,
-                PropertyType.Boolean, 110));
+                PropertyType.String, 110));
             PropInfo pi = new PropInfo(mName, "Track", "Track Number" + historyPostFix, "Track number" + s1,
-                PropertyType.Boolean, 40);
+                PropertyType.String, 40);
             // Track is marked for numeric sorting, so 10 follows 9 rather than 1.
             pi.UseNumericSort = true;
             arrProps.Add(pi);
