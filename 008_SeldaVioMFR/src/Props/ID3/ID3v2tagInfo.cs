@@ -36,9 +36,8 @@ namespace SeldaVio.MFR.Props.ID3
 
             if (pFieldID == "TrackCount")
             {
-                // Reading TrackCount requires an ID3v2 tag to exist; if mTag is null this line
-                // throws.
-                ID3Sharp.ID3v2Frame frame = (mTag as ID3Sharp.ID3v2Tag)[FrameType.TrackNumber];
+                // Without an ID3v2 tag there is no track number frame, so the count reads as zero.
+                ID3Sharp.ID3v2Frame frame = mTag == null ? null : (mTag as ID3Sharp.ID3v2Tag)[FrameType.TrackNumber];
                 int trackCount;
                 if (frame == null)
                 {
