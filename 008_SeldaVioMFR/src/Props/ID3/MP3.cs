@@ -490,7 +490,7 @@ namespace SeldaVio.MFR.Props.ID3
          {
             // file was renamed, file is changed and need to get tags again
             // since reread object from original file to get current changes
-            Read(); // since this field can be set from outside and then will overwrite anything
+            mID3Exception = Read(); // since this field can be set from outside and then will overwrite anything
             if( Valid == false )
             {
                throw new Exception( "Failed to reread mp3 file", mID3Exception );
