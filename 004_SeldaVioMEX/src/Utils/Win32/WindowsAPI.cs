@@ -146,7 +146,9 @@ namespace SeldaVio.MEX.Utils.Win32
 		public static void FreeIUnknown(object obj)
 		{
 			IUnknown iBase = (IUnknown)obj;
-			iBase.Release();
+			IntPtr pUnknown = Marshal.GetIUnknownForObject(iBase);
+			Marshal.Release(pUnknown);
+			Marshal.Release(pUnknown);
 		}
 
 		/// <summary>
