@@ -25,9 +25,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 			mPropInfos[1] = new PropInfo(mName, "LastWriteDate", "Last Write Date", "File or folder last write date", PropertyType.Date, 110);
 			mPropInfos[2] = new PropInfo(mName, "LastAccessDate", "Last Access Date", "File or folder last access date", PropertyType.Date, 110);
 			mPropInfos[3] = new PropInfo(mName, "Size", "Size", "File size in bytes", PropertyType.String, 75);
-			// Attrs is declared as a Date type even though its value is FileAttributes shown as a
-			// four-letter string.
-			mPropInfos[4] = new PropInfo(mName, "Attrs", "Attributes", "File attributes string", PropertyType.Date, 65);
+			mPropInfos[4] = new PropInfo(mName, "Attrs", "Attributes", "File attributes string", PropertyType.String, 65);
 			// The last number of each entry is the column width.
 			mPropInfos[5] = new PropInfo(mName, "FileCount", "Folder File Count", "For folders: file count in the folder. For files: file count in the parent folder", PropertyType.String, 65);
 		}
