@@ -89,7 +89,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
       {
         // Newlines become spaces and trailing spaces are trimmed, so the text fits in a
         // single-line file name.
-        val = ((string)val).Replace("\n"," ");
+        val = ((string)val).Replace("\r\n"," ").Replace("\r"," ").Replace("\n"," ");
         val = ((string)val).TrimEnd(' ');
       }
       return val;
