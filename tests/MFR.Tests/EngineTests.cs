@@ -232,6 +232,12 @@ namespace MFR.Tests
 			TextBox tb = new TextBox();
 			TrimHelper.OnTrimHelperDragDrop(Drop(data), f, tb);
 			Assert.Equal("banana", tb.Text);
+			// A file dragged from a file manager carries only the file-drop format.
+			DragEventArgs fileDrop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "/x/y.txt" }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+			TrimHelper.OnTrimHelperDragEnter(fileDrop);
+			Assert.Equal(DragDropEffects.Copy, fileDrop.Effect);
+			TrimHelper.OnTrimHelperDragDrop(fileDrop, f, tb);
+			Assert.Equal("/x/y.txt", tb.Text);
 			TestDropTextBox dtb = new TestDropTextBox();
 			dtb.Drop(Drop(data));
 			Assert.Equal("banana.txt", dtb.Text);

@@ -71,6 +71,15 @@ namespace MFR.Tests
 			Assert.Equal("Hello. World again.txt", Run1("hello. WORLD again.txt", new LettersCaseFilter { Style = LettersCaseStyle.SentenceCase }));
 			Assert.Equal("hELLO World.txt", Run1("Hello wORLD.txt", new LettersCaseFilter { Style = LettersCaseStyle.ToggleCase }));
 			Assert.Equal("AbCd.txt", Run1("abcd.txt", new LettersCaseFilter { Style = LettersCaseStyle.WeirdCase, FixedPlaces = true }));
+
+			// A casing list that the editor rejected does not stay in force once another file is set.
+			string dir = TempDir();
+			File.WriteAllText(Path.Combine(dir, "bad.txt"), "a b");
+			File.WriteAllText(Path.Combine(dir, "good.txt"), "MFR");
+			CasingListFilter casing = new CasingListFilter();
+			Assert.False(casing.LoadWords(Path.Combine(dir, "bad.txt")));
+			casing.CasingListPath = Path.Combine(dir, "good.txt");
+			Assert.Equal("MFR files.txt", Run1("mfr files.txt", casing));
 		}
 
 		[Fact]

@@ -153,10 +153,12 @@ namespace MFR.Tests
 		public void FileGroupsReadAndWriteNamesDatesAndContents()
 		{
 			string a = File("a 12.txt", "hello");
-			File("b.txt");
+			string b = File("b.txt");
+			// A file read as UTF-16 by its byte order mark is written back in UTF-16.
+			System.IO.File.WriteAllText(b, "hello", System.Text.Encoding.Unicode);
 			string sub = Directory.CreateDirectory(Path.Combine(mDir, "sub")).FullName;
 
-			RenameItemList list = Run(new[] { a, sub },
+			RenameItemList list = Run(new[] { a, sub, b },
 				Formatter("<file-name>-x", "Basic", "Name"), Formatter("new text", "Contents", "Contents"));
 			Assert.Equal(new object[] { "a 12.txt", "txt", mDir, "File", 12L, 8 },
 				new[] { "FullName", "Extension", "Folder", "ItemType", "FileNameNumeric", "FileNameLength" }.Select(k => list.GetItem(0).GetPropStatus("Basic", k).GetValue(false)));
@@ -170,6 +172,7 @@ namespace MFR.Tests
 
 			list.Apply();
 			Assert.Equal("new text", System.IO.File.ReadAllText(Path.Combine(mDir, "a 12-x.txt")));
+			Assert.Equal(new byte[] { 0xFF, 0xFE, (byte)'n' }, System.IO.File.ReadAllBytes(Path.Combine(mDir, "b-x.txt")).Take(3));
 		}
 
 		[Fact]
