@@ -61,8 +61,8 @@ namespace CloseMfrHandles
        static int Main(string[] args)
        {
            while(true) {
-            var mfrShellHanlingExe = "MFRContextMenuHandler.exe";
-            var mfrShellHandling = GetProcessWithHandleTo(mfrShellHanlingExe).ToArray();
+            var mfrShellHandlingExe = "MFRContextMenuHandler.exe";
+            var mfrShellHandling = GetProcessWithHandleTo(mfrShellHandlingExe).ToArray();
             var mfrGuiDll = "MFRGui.dll";
             var mfrGuiHandling = GetProcessWithHandleTo(mfrGuiDll).ToArray();
             // A process holding both files shows up once in each list; comparing by Id keeps it to

@@ -66,7 +66,7 @@ namespace SeldaVio.MFR.Format
 				mi = new MenuItem(pFormattingParameter.FormattingParameterInfo.Name);
 				c.Add(mi);
 				mi.Click += new System.EventHandler(MenuItem_Click);
-				mi.Select += new System.EventHandler(this.m_Select);
+				mi.Select += new System.EventHandler(this.MenuItem_Select);
 				mMenuHt.Add(mi, pFormattingParameter);
 				return;
 			}
@@ -336,7 +336,7 @@ namespace SeldaVio.MFR.Format
 		/// The status bar is searched for once, among the form's direct child controls only.
 		/// Without one, descriptions are not shown.
 		/// </summary>
-		private void m_Select(object sender, EventArgs e)
+		private void MenuItem_Select(object sender, EventArgs e)
 		{
 			if (FormStatusBar == null) 
 			{

@@ -157,13 +157,13 @@ namespace SeldaVio.MFR.Format
             this.AllowDrop = true;
         }
 
-        private static Control FindParnetForm(Control c)
+        private static Control FindParentForm(Control c)
         {
             if(c.Parent == null)
             {
                 return c;
             }
-            return FindParnetForm(c.Parent);
+            return FindParentForm(c.Parent);
         }
 
         // Set while RefreshHighLight rebuilds the text, whose own changes raise TextChanged again.
@@ -173,7 +173,7 @@ namespace SeldaVio.MFR.Format
         {
             // Holds back repainting of the top-level control while the text is rebuilt and
             // recoloured; the unlock at the end releases it.
-            LockWindowUpdate(FindParnetForm(this).Handle);
+            LockWindowUpdate(FindParentForm(this).Handle);
             mRefreshing = true;
 
             string orgText = this.Text.Replace("\n", "");

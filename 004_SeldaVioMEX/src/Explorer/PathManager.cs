@@ -31,9 +31,9 @@ namespace SeldaVio.MEX.Explorer
 			get { return (WindowHandle == IntPtr.Zero); }
 		}
 
-		private bool SetPathFromParsingDispalyName(string ParsingDispalyName) {
+		private bool SetPathFromParsingDisplayName(string ParsingDisplayName) {
 			try {
-				CurrentFolder = ShellIFolder.FromParsingDisplayName(hWnd, ParsingDispalyName);
+				CurrentFolder = ShellIFolder.FromParsingDisplayName(hWnd, ParsingDisplayName);
 				return true;
 			}
 			catch {
@@ -76,7 +76,7 @@ namespace SeldaVio.MEX.Explorer
 					mPreLoadPath = value;
 					mPreLoadPathID = null;
 				} else {
-					if(this.SetPathFromParsingDispalyName(value)) return;
+					if(this.SetPathFromParsingDisplayName(value)) return;
 					if(this.SetPathFromSpecialFolderName(value)) return;
 
 					throw new PathNotFoundException(value);
@@ -99,7 +99,7 @@ namespace SeldaVio.MEX.Explorer
 					mPreLoadPathID = value;
 					mPreLoadPath = null;
 				} else {
-					if(this.SetPathFromParsingDispalyName(value)) return;
+					if(this.SetPathFromParsingDisplayName(value)) return;
 
 					throw new PathNotFoundException(value);
 				}

@@ -33,15 +33,15 @@ namespace SeldaVio.MFR.Filters
 			Regex regExp = new Regex(@"([a-zA-Z]\.)+[a-zA-Z]?");
 
 
-			foreach(Match nexMatch in regExp.Matches(CurrentName))
+			foreach(Match match in regExp.Matches(CurrentName))
 			{
-				if (nexMatch.Index == 0 || strArray[nexMatch.Index - 1] == space || strArray[nexMatch.Index - 1] == '.')
+				if (match.Index == 0 || strArray[match.Index - 1] == space || strArray[match.Index - 1] == '.')
 				{
-					int matchEndIndex = nexMatch.Index + nexMatch.Length;
+					int matchEndIndex = match.Index + match.Length;
 
 					if (matchEndIndex >= strArray.Length || strArray[matchEndIndex] == space)
 					{
-						for(int i = nexMatch.Index; i < matchEndIndex; i++)
+						for(int i = match.Index; i < matchEndIndex; i++)
 							strArray[i] = char.ToUpper(strArray[i]);
 					}
 				}
