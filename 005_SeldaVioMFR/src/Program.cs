@@ -17,16 +17,16 @@ namespace SeldaVio.MFR
 
 		private static bool SecondInst(string [] args, out bool OneInst)
 		{
-			bool instance;
+			bool createdNew;
 			OneInst = false;
 			foreach (string arg in args)
 			{
 				if (arg.ToUpper() == "/ONEINST")
 				{
-					// The named mutex exists only while the first /ONEINST copy runs; instance is
+					// The named mutex exists only while the first /ONEINST copy runs; createdNew is
 					// false when another copy already holds the name.
-					appMutex = new Mutex(false, "MFR6", out instance);
-					if (!instance)
+					appMutex = new Mutex(false, "MFR6", out createdNew);
+					if (!createdNew)
 					{
 						SendParams(args);
 						return true;

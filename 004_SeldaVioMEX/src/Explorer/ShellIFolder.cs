@@ -126,10 +126,10 @@ namespace SeldaVio.MEX.Explorer
 		public string GetDisplayNameOf(ShellIDList idList, ShellGetDisplayNameOfFlags flags)
 		{
 			STRRET strret = new STRRET();
-			var absIDL = idList.Handle;
-			isf.GetDisplayNameOf(absIDL, flags, out strret);
+			var pidl = idList.Handle;
+			isf.GetDisplayNameOf(pidl, flags, out strret);
 			IntPtr lpString;
-			WindowsAPI.StrRetToStr(ref strret, absIDL, out lpString);
+			WindowsAPI.StrRetToStr(ref strret, pidl, out lpString);
 			// The text is copied into a managed string before the buffer StrRetToStr allocated is
 			// freed.
 			string name = Marshal.PtrToStringAnsi(lpString).Substring(0);
@@ -140,8 +140,8 @@ namespace SeldaVio.MEX.Explorer
 
 		public void GetAttributesOf(uint count, ShellIDList idList, out GetAttributeOfFlags attributes)
 		{
-			IntPtr lpString = idList.Handle;
-			isf.GetAttributesOf(count, ref lpString, out attributes);
+			IntPtr pidl = idList.Handle;
+			isf.GetAttributesOf(count, ref pidl, out attributes);
 		}
 
 		public ShellIFolder BindToObject(ShellIDList idList)

@@ -18,7 +18,7 @@ namespace SeldaVio.MFR.Filters
     /// </summary>
     public override void Apply(ref string CurrentName)
     {
-      string al = IsReplaceWith ? ReplaceWith : String.Empty;
+      string replacement = IsReplaceWith ? ReplaceWith : String.Empty;
       
       string l = CharsToClean;
 
@@ -26,7 +26,7 @@ namespace SeldaVio.MFR.Filters
       {
         char ch = l[c];
 
-        CurrentName = CurrentName.Replace(ch.ToString(CultureInfo.InvariantCulture), al);
+        CurrentName = CurrentName.Replace(ch.ToString(CultureInfo.InvariantCulture), replacement);
       }
     }
 

@@ -24,8 +24,8 @@ namespace SeldaVio.MFR.Filters
 		public bool FirstOnly;
 		public bool IsRegEx;
 
-		private string CurrentName;
-		private Regex r;
+		private string mCurrentName;
+		private Regex mRegex;
         private int ReplacesCount;
         private bool InvalidRegEx;
         private SeldaVio.MFR.Format.Formatter mFormatter;
@@ -90,7 +90,7 @@ namespace SeldaVio.MFR.Filters
             if (!MatchCase) opt |= RegexOptions.IgnoreCase;
             try
             {
-                r = new Regex(pattern, opt);
+                mRegex = new Regex(pattern, opt);
 
             }
             catch (ArgumentException ex)
@@ -117,18 +117,18 @@ namespace SeldaVio.MFR.Filters
             if (InvalidRegEx) return s;
             // In regex mode the formatted text is a regex replacement pattern, so "$1" and similar
             // are substituted.
-            if (IsRegEx) return r.Replace(s, mFormattedRepStr, ReplacesCount);
+            if (IsRegEx) return mRegex.Replace(s, mFormattedRepStr, ReplacesCount);
             else
             {
                 // Kept because the evaluator needs the whole name to test word boundaries.
-                CurrentName = s;
-                return r.Replace(s, new MatchEvaluator(WholeWordsMatchEvaluator), ReplacesCount);
+                mCurrentName = s;
+                return mRegex.Replace(s, new MatchEvaluator(WholeWordsMatchEvaluator), ReplacesCount);
             }
         }
 
         private string WholeWordsMatchEvaluator(Match m)
         {
-            if (WholeWords && !FilterUtils.IsWholeWord(CurrentName, m.Index, m.Length))
+            if (WholeWords && !FilterUtils.IsWholeWord(mCurrentName, m.Index, m.Length))
                 return m.Value;
             return mFormattedRepStr;
         }

@@ -16,8 +16,8 @@ namespace SeldaVio.MFR.Filters
     /// <summary>
     /// Set only by BeforeGroupApply, which must run before Apply.
     /// </summary>
-    char c1;
-    char c2;
+    char mOpenChar;
+    char mCloseChar;
 
     public override void BeforeGroupApply()
     {
@@ -25,9 +25,9 @@ namespace SeldaVio.MFR.Filters
 
       switch (Type)
       {
-        case 0: c1 = '('; c2 = ')'; break;
-        case 1: c1 = '['; c2 = ']'; break;
-        default: c1 = '{'; c2 = '}'; break;
+        case 0: mOpenChar = '('; mCloseChar = ')'; break;
+        case 1: mOpenChar = '['; mCloseChar = ']'; break;
+        default: mOpenChar = '{'; mCloseChar = '}'; break;
       }
     }
 
@@ -41,14 +41,14 @@ namespace SeldaVio.MFR.Filters
 
       while (true)
       {
-        r = CurrentName.IndexOf(c2, r);
+        r = CurrentName.IndexOf(mCloseChar, r);
 
         if (r < 0) break;
 
         int l = -1;
 
         for(int c = r - 1; c >= 0 ; c --)
-          if (CurrentName[c] == c1)
+          if (CurrentName[c] == mOpenChar)
           {
             l = c; break;
           }

@@ -40,8 +40,7 @@ namespace SeldaVio.MFR.Filters
 			{
 				// Reads the value of the filter's apply target from the dropped item; any failure,
 				// such as a non-string value, leaves the text box unchanged.
-				string i = (string) ri.GetPropStatus(f.ApplyTarget.PropertyGroupID, f.ApplyTarget.PropertyID).GetValue(false);
-				tbTrimHelper.Text = i;
+				tbTrimHelper.Text = (string) ri.GetPropStatus(f.ApplyTarget.PropertyGroupID, f.ApplyTarget.PropertyID).GetValue(false);
 			}
 			catch {}
 		}

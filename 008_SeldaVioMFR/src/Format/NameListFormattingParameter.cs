@@ -52,7 +52,7 @@ namespace SeldaVio.MFR.Format
 
 		private static string[] ReadFile(string path)
 		{
-			ArrayList files = new ArrayList();
+			ArrayList names = new ArrayList();
 			// Encoding.Default is the system ANSI code page. StreamReader still switches encoding
 			// if the file starts with a byte order mark.
 			StreamReader r = new StreamReader(path, Encoding.Default);
@@ -63,10 +63,10 @@ namespace SeldaVio.MFR.Format
 				{
 					break;
 				}
-				files.Add( FixName(line) );
+				names.Add( FixName(line) );
 			}
 			r.Close();
-			return (string[])files.ToArray(typeof(string));
+			return (string[])names.ToArray(typeof(string));
 		}
 
 		public override void BeforeGroupApply()

@@ -21,7 +21,7 @@ namespace SeldaVio.MFR.Format
 		public static extern int GetVolumeInformation(
 			string drivePath,
 			System.Text.StringBuilder volumeNameBuffer,
-			uint driveNameBufferSize,
+			uint volumeNameBufferSize,
 			out uint serialNumber,
 			out uint maxFileNameLength,
 			out uint fileSystemFlags,
@@ -47,12 +47,12 @@ namespace SeldaVio.MFR.Format
             if (Labels.Contains(Root)) return (string)Labels[Root];
 
             System.Text.StringBuilder volumeLabel = new System.Text.StringBuilder(200);
-            uint systemFlags;
+            uint serialNumber;
             uint fileSystemFlags;
             uint maxFileNameLength;
             // The buffer capacity of 200 must match the size argument, or the call could write
             // past the StringBuilder.
-            GetVolumeInformation(Root, volumeLabel, 200, out systemFlags, out maxFileNameLength, out fileSystemFlags, null, 0);
+            GetVolumeInformation(Root, volumeLabel, 200, out serialNumber, out maxFileNameLength, out fileSystemFlags, null, 0);
 
             string DiskLabel = volumeLabel.ToString();
             Labels[Root] = DiskLabel;

@@ -23,16 +23,13 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 			mPropInfos[0] = new PropInfo(mName, "Name",				"File Name",		"File name without extension",	PropertyType.Text, 150);
 			mPropInfos[1] = new PropInfo(mName, "Extension",		"File Extension",	"File extension",				PropertyType.Text, 100);
 			
-			// l is the same as PropertyType.Text; Folder and FullPath are editable text like Name.
-			PropertyType l = PropertyType.Text;
-			
 			mPropInfos[2] = new PropInfo(mName, "FullName",			"Full File Name",	"File name including extension",PropertyType.Text, 180);
 			mPropInfos[2].Icon = GetEmbeddedImage("FileName.gif");
 
-			mPropInfos[3] = new PropInfo(mName, "Folder",			"Parent Folder",	"Parent folder w/o file name",	l, 180);
+			mPropInfos[3] = new PropInfo(mName, "Folder",			"Parent Folder",	"Parent folder w/o file name",	PropertyType.Text, 180);
 			mPropInfos[3].Icon = GetEmbeddedImage("Path.gif");
 
-			mPropInfos[4] = new PropInfo(mName, "FullPath",			"Full File Path",	"full file path",				l, 180);
+			mPropInfos[4] = new PropInfo(mName, "FullPath",			"Full File Path",	"full file path",				PropertyType.Text, 180);
 			mPropInfos[5] = new PropInfo(mName, "ItemType",			"File/Folder",		"File or Folder",				PropertyType.ReadOnly, 50);
 			mPropInfos[6] = new PropInfo(mName, "FileNameNumeric",	"File Name Numeric Value", "File name first numeric value", PropertyType.ReadOnly, 50);
 			// Lengths are numeric so they can be compared by value, while the numeric name value

@@ -435,8 +435,8 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Fille
 				mAttrString = (string)Value;
 				// The original attributes are the base, so characters other than '0' or '1' keep
 				// what the file already had.
-				FileAttributes mOrgAttrs = (FileAttributes)GetInitialValue("Attrs");
-				mAttrs = SetAttributes(mOrgAttrs, mAttrString);
+				FileAttributes orgAttrs = (FileAttributes)GetInitialValue("Attrs");
+				mAttrs = SetAttributes(orgAttrs, mAttrString);
 			}
 		}
 

@@ -134,31 +134,31 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
 		/// <returns>The requested value.</returns>
 		private object getTagValue(bool pOriginal, TagLib.Tag pTag, Dictionary<string, object> pDict, string pPropertyKey)
 		{
-			object mValue;
+			object value;
 			// TagTypes is always read live from the tag, so it never returns a pending edit.
 			if (pPropertyKey == "TagTypes")
 			{
-				var mStrings = (from TagLib.TagTypes tagType in (TagLib.TagTypes[])Enum.GetValues(typeof(TagLib.TagTypes))
+				var tagTypesStrs = (from TagLib.TagTypes tagType in (TagLib.TagTypes[])Enum.GetValues(typeof(TagLib.TagTypes))
 								where tagType != TagLib.TagTypes.None && pTag.TagTypes.HasFlag(tagType)
 								select Enum.GetName(typeof(TagLib.TagTypes), tagType));
-				return String.Join(";", mStrings.ToArray());
+				return String.Join(";", tagTypesStrs.ToArray());
 			}
 
-			mValue = getInnerValue(pOriginal, pPropertyKey);
+			value = getInnerValue(pOriginal, pPropertyKey);
 
-			if (mValue == null)
+			if (value == null)
 			{
 				return string.Empty;
 			}
 
 			// String arrays such as artist lists are shown joined with ';', the same separator
 			// SetValue splits on.
-			if (mValue is string[])
+			if (value is string[])
 			{
-				return string.Join(";", (string[])mValue);
+				return string.Join(";", (string[])value);
 			}
 
-			return mValue;
+			return value;
 		}
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
 		/// <param name="Value">The new value.</param>
 		public override void SetValue(string pPropertyKey, object Value)
 		{
-			object mValue;
+			object newValue;
 
 			if (mException != null)
 			{
@@ -225,7 +225,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
 			if (propType.IsArray && propType.GetElementType() == typeof(string))
 			{
 				// array of strings
-				mValue = ((string)Value).Split(';');
+				newValue = ((string)Value).Split(';');
 			}
 			else if (propType.IsGenericType && propType.GetGenericTypeDefinition() == typeof(Nullable<>))
 			{
@@ -233,15 +233,15 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Image
 				Type innerType = propType.GetGenericArguments()[0];
 				// Nullable properties are converted to their underlying type; an empty or
 				// non-numeric string throws here.
-				mValue = ((IConvertible)Value).ToType(innerType, null);
+				newValue = ((IConvertible)Value).ToType(innerType, null);
 			}
 			else
 			{
-				mValue = ((IConvertible)Value).ToType(propType, null);
+				newValue = ((IConvertible)Value).ToType(propType, null);
 			}
 
 			// Only kept in memory; nothing reaches the file until Apply.
-			mCurValues[pPropertyKey] = mValue;
+			mCurValues[pPropertyKey] = newValue;
 		}
 
 		/// <summary>

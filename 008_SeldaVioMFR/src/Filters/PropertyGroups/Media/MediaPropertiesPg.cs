@@ -133,10 +133,10 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Media
 			if (pPropertyKey == "MediaTypes")
 			{
 				// Lists every flag set except None, joined with ';', for example "Audio;Video".
-				var mStrings = (from TagLib.MediaTypes tagType in (TagLib.MediaTypes[])Enum.GetValues(typeof(TagLib.MediaTypes))
+				var mediaTypesStrs = (from TagLib.MediaTypes tagType in (TagLib.MediaTypes[])Enum.GetValues(typeof(TagLib.MediaTypes))
 								where tagType != TagLib.MediaTypes.None && mAudioFile.Properties.MediaTypes.HasFlag(tagType)
 								select Enum.GetName(typeof(TagLib.MediaTypes), tagType));
-				return String.Join(";", mStrings.ToArray());
+				return String.Join(";", mediaTypesStrs.ToArray());
 			}
 
 			if (pPropertyKey == "PhotoHeight")

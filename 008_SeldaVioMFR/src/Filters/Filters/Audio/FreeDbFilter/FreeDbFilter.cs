@@ -99,11 +99,11 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.FreeDbFilter
       // Track "13" and TrackCount "12". TrackCount always goes to the ID3v2 group, not GroupID.
       if (SetTrack)
       {
-          String value = (mCounter + 1).ToString(CultureInfo.InvariantCulture);
-          String value2 = CDEntry.Tracks.Count.ToString(CultureInfo.InvariantCulture);
+          String trackNumber = (mCounter + 1).ToString(CultureInfo.InvariantCulture);
+          String trackCount = CDEntry.Tracks.Count.ToString(CultureInfo.InvariantCulture);
 
-          FilterApplyContext.SetPropertyValue(GroupID, "Track", value);
-          FilterApplyContext.SetPropertyValue("ID3v2", "TrackCount", value2);
+          FilterApplyContext.SetPropertyValue(GroupID, "Track", trackNumber);
+          FilterApplyContext.SetPropertyValue("ID3v2", "TrackCount", trackCount);
       }
 
       if (SetTitle && CDEntry.Tracks.Count > mCounter)
