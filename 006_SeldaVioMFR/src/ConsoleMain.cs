@@ -160,7 +160,7 @@ namespace SeldaVio.MFR
             }
 
             if (Verbose) 
-                ConsoleWriteLine( ((CollectionBase)p.FilterList).Count + " filters loaded");
+                ConsoleWriteLine( p.FilterList.Count + " filters loaded");
 
 
             // *** Parse Parameters ***
@@ -253,18 +253,18 @@ namespace SeldaVio.MFR
 
                         // The count is taken before insertion so the new items go to the end of
                         // the session list, after items from earlier /A: arguments.
-                        int count = ((CollectionBase)Context.Current.RenameItemList).Count;
+                        int count = Context.Current.RenameItemList.Count;
                         ConsoleWriteLine();
                         // Move items from Adder list to Renameitems list.
                         Context.Current.RenameItemList.InsertListAt(ad.RenameItemList, count);
 
                         // Counted before the adder list is cleared, so it reports the items from
                         // this /A: argument only.
-                        int added = ((CollectionBase)ad.RenameItemList).Count;
+                        int added = ad.RenameItemList.Count;
                         if (Verbose) ConsoleWriteLine( added.ToString() + " items added");
 
                         // Clear adder list.
-                        ((CollectionBase)ad.RenameItemList).Clear();
+                        ad.RenameItemList.Clear();
                     }
                     catch(Exception err)
                     {
@@ -277,7 +277,7 @@ namespace SeldaVio.MFR
             }
 
             ConsoleWriteLine("Added total of " +
-                ((CollectionBase)Context.Current.RenameItemList).Count + " items.");
+                Context.Current.RenameItemList.Count + " items.");
             ConsoleWriteLine();
 
 

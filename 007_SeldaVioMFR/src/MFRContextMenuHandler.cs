@@ -40,7 +40,7 @@ namespace SeldaVio.MFR
                 else strFilenum = alFiles.Count.ToString() + " files ";
 
                 string strLabel = "Rename " + strFilenum + "with MFR 6";
-                Helpers.InsertMenu(hMenu, (int)iMenu, MFMENU.MF_BYPOSITION, (IntPtr)idCmdFirst, strLabel);
+                Helpers.InsertMenu(hMenu, iMenu, MFMENU.MF_BYPOSITION, (IntPtr)idCmdFirst, strLabel);
 
                 string strResourcePrefix = "SeldaVio.MFR.";
                 // The resource name must match the embedded bitmap's manifest name exactly, or the
@@ -51,7 +51,7 @@ namespace SeldaVio.MFR
                 // transparency; the top-left pixel picks the colour.
                 Color tColour = b.GetPixel(0, 0);
                 b.MakeTransparent(tColour);
-                Helpers.SetMenuItemBitmaps(hMenu, (int)iMenu, MFMENU.MF_BYPOSITION, hbmp, hbmp);
+                Helpers.SetMenuItemBitmaps(hMenu, iMenu, MFMENU.MF_BYPOSITION, hbmp, hbmp);
                 // The count of identifiers used, offset from idCmdFirst, is returned to the shell.
                 return 2;
             }

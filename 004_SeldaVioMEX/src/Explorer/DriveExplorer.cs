@@ -170,7 +170,7 @@ namespace SeldaVio.MEX.Explorer
 			int width = TextUtil.GetTextSize(e.Graphics, buf, e.Font).Width;
 
 			// Centres the text vertically; for a 16 pixel row and a 13 pixel font this gives 1.
-			int half_space = (int)((e.Bounds.Height - e.Font.Height) / 2);
+			int half_space = (e.Bounds.Height - e.Font.Height) / 2;
 			e.Graphics.FillRectangle(new SolidBrush(this.BackColor), new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height));
 			if (this.BackColor != e.BackColor)
 			{

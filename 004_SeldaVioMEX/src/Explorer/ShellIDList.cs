@@ -75,17 +75,14 @@ namespace SeldaVio.MEX.Explorer {
 			ShellFileInfoFlags extraFlags = ShellFileInfoFlags.SHGFI_PIDL | ShellFileInfoFlags.SHGFI_ICON;
 			extraFlags |= flags;
 			WindowsAPI.SHGetFileInfo(this.handle, 0, out fileInfo, (uint)Marshal.SizeOf(typeof(SHFILEINFO)), extraFlags);
-			Icon icon = Icon.FromHandle(fileInfo.hIcon);
-			return icon;
+			return Icon.FromHandle(fileInfo.hIcon);
 		}
 
 		/// <summary>
 		/// Returns the size of the first item, or 0 for a null pointer or an empty list.
 		/// </summary>
 		public int GetCount() {
-			long address = (long)(IntPtr)this.handle;
-
-			if(!IsValidPointer((IntPtr)address))
+			if(!IsValidPointer(this.handle))
 				return 0;
 
 			ITEMIDLIST idl = (ITEMIDLIST)Marshal.PtrToStructure(this.handle, typeof(ITEMIDLIST));

@@ -73,7 +73,7 @@ namespace SeldaVio.MFR.Filters
 		{
 			mFilter = f;
 			// Replaces the designer's ">" text on both menu buttons with this same character.
-			btnSearch.Text =  Convert.ToChar((char)0x25ba).ToString(); //"\u25ba";
+			btnSearch.Text =  "\u25ba";
 			btnReplace.Text = btnSearch.Text;
 		}
 

@@ -12,8 +12,7 @@ namespace SeldaVio.MFR.Format
             // Text takes priority. Copied files are used only when no text is present.
             if (data.GetDataPresent(System.Windows.Forms.DataFormats.StringFormat))
             {
-                string s = (string)data.GetData(System.Windows.Forms.DataFormats.StringFormat);
-                return s;
+                return (string)data.GetData(System.Windows.Forms.DataFormats.StringFormat);
             }
 
             if (data.GetDataPresent(System.Windows.Forms.DataFormats.FileDrop))

@@ -62,8 +62,7 @@ namespace SeldaVio.MFR.Format
 			fsp.ReadInitial(this.FormattingParameterInfo.Initial);
 			this.StartFrom = fsp.ReadNumericParam("start-from");
 			this.IncBy = fsp.ReadNumericParam("inc-by");
-			int lzm = fsp.ReadNumericParam("leading-zeros-mode", 0, 2);
-			this.LeadingZerosMode = (LeadingZerosMode)lzm;
+			this.LeadingZerosMode = (LeadingZerosMode)fsp.ReadNumericParam("leading-zeros-mode", 0, 2);
 			this.CustomLzmLength = fsp.ReadNumericParam("leading-zeros-total-length", 1, 100);
 			this.ResetOnFolderChange = fsp.ReadBoolParam("reset-on-folder-change");
 		}

@@ -51,8 +51,7 @@ namespace SeldaVio.MFR.Format
 
 			// Only 0 to 2 are accepted. The number is cast straight to ID3Version, so it must use
 			// the same numbering GetFormatString writes.
-			int v = fsr.ReadNumericParam("id3-tag-version", 0, 2);
-			VersionToUse = (ID3Version)v;
+			VersionToUse = (ID3Version)fsr.ReadNumericParam("id3-tag-version", 0, 2);
 		}
 
 		/// <summary>

@@ -45,8 +45,7 @@ namespace SeldaVio.MFR.Format
 
 				// Only values 0 to 3 are accepted, so DateType must keep exactly four members that
 				// fit this range.
-				int _DateType = Reader.ReadNumericParam("date-type", 0, 3);
-				this.DateType = (DateType) _DateType;
+				this.DateType = (DateType) Reader.ReadNumericParam("date-type", 0, 3);
 			}
 		}
 
@@ -241,8 +240,7 @@ namespace SeldaVio.MFR.Format
             {
                 Reader.ReadInitial(this.FormattingParameterInfo.Initial);
 
-                int _SizeMeasuringUnit = Reader.ReadNumericParam("size-measuring-unit", 0, 4);
-                this.SizeMeasuringUnit = (SizeMeasuringUnit)_SizeMeasuringUnit;
+                this.SizeMeasuringUnit = (SizeMeasuringUnit)Reader.ReadNumericParam("size-measuring-unit", 0, 4);
 
                 // The number of digits after the point. The format uses '#', so trailing zeros are
                 // dropped: 1.50 with 2 digits prints "1.5".

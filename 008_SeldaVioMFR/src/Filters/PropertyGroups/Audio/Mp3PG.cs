@@ -61,8 +61,7 @@ namespace SeldaVio.MFR.Filters.PropertyGroups.Audio
 			{
 				// Seconds as a time: 245 gives "00:04:05". From a full day on, TimeSpan adds a day
 				// part, as in "1.00:00:05".
-				TimeSpan ts = new TimeSpan(0, 0, mMp3Info.Length);
-				return ts.ToString();
+				return new TimeSpan(0, 0, mMp3Info.Length).ToString();
 			}
 
 			else if (pPropertyKey == "Frequency")

@@ -115,9 +115,7 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.FreeDbFilter
 
     protected override System.Windows.Forms.Control CreateEditor()
 		{
-			FreeDbFilterEditor editor = new FreeDbFilterEditor(this);
-
-			return editor;
+			return new FreeDbFilterEditor(this);
 		}
   }
 }
