@@ -43,7 +43,7 @@ namespace SeldaVio.MFR
 		{
 			// Broadcast to all top-level windows, carrying one value per message under message id
 			// 51571.
-			Functions.PostMessage(HWND_BROADCAST, 51571u, (uint)handle, (uint)data);
+			Functions.PostMessage(HWND_BROADCAST, (uint)MainForm.WM_MFRPARAMS, (uint)handle, (uint)data);
 		}
 
 		private static void SendParams(string[] args)

@@ -121,7 +121,7 @@ namespace SeldaVio.MFR
 		{
 			// Broadcast goes to every top-level window; the first instance must recognise message
 			// 51571 to pick the values up.
-			Functions.PostMessage(HWND_BROADCAST,51571u,(uint)handle,(uint)data);
+			Functions.PostMessage(HWND_BROADCAST,(uint)MainForm.WM_MFRPARAMS,(uint)handle,(uint)data);
 		}
 
 		/// <summary>

@@ -113,14 +113,14 @@ namespace SeldaVio.MEX.Explorer {
 
 		public void HandleMenuMessage(ref System.Windows.Forms.Message message) {
 			switch(message.Msg) {
-				case 0x2b:
-				case 0x2c:
-				case 0x0117:
+				case (int)Msg.WM_DRAWITEM:
+				case (int)Msg.WM_MEASUREITEM:
+				case (int)Msg.WM_INITMENUPOPUP:
 					HandleMenuMessage(
 						(uint)message.Msg, message.WParam.ToInt32(), message.LParam.ToInt32()
 					);
 					break;
-				case 0x111:
+				case (int)Msg.WM_COMMAND:
 					int Command = message.WParam.ToInt32();
 					// Rename raises an event, so the owner handles it rather than the shell. Other
 					// ids outside the range are ignored.

@@ -46,8 +46,7 @@ namespace SeldaVio.MEX.Explorer
 				return mDesktopFolder;
 
 			IntPtr absIDL;
-			// CSIDL 0 is the desktop.
-			int ret = WindowsAPI.SHGetSpecialFolderLocation(hWnd, 0, out absIDL);
+			int ret = WindowsAPI.SHGetSpecialFolderLocation(hWnd, (uint)SpecialFolder.Desktop, out absIDL);
 			
 			if (WindowsAPI.FAILED(ret))
 				throw new Exception("Failed to get desktop folder location");

@@ -15,7 +15,7 @@ namespace SeldaVio.MEX.Explorer {
 			ShellFileInfoFlags uFlags = ShellFileInfoFlags.SHGFI_SYSICONINDEX | IconSize;
 			IntPtr pidlDesktopFolder;
 
-			WindowsAPI.SHGetSpecialFolderLocation(IntPtr.Zero, 0, out pidlDesktopFolder);
+			WindowsAPI.SHGetSpecialFolderLocation(IntPtr.Zero, (uint)SpecialFolder.Desktop, out pidlDesktopFolder);
 			IntPtr result = WindowsAPI.SHGetFileInfo(
 				pidlDesktopFolder,
 				0,

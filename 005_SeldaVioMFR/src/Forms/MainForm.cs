@@ -19,7 +19,7 @@ namespace SeldaVio.MFR.Forms
 		/// Message that a later copy started with /ONEINST posts to hand its arguments over: WParam is the
 		/// sender's tag, LParam one character, 0 between arguments, or the tag itself at the end.
 		/// </summary>
-		private const int WM_MFRPARAMS = 51571;
+		internal const int WM_MFRPARAMS = 51571;
 
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.MainMenu mainMenu;
