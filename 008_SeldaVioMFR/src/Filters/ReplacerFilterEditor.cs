@@ -55,7 +55,7 @@ namespace SeldaVio.MFR.Filters
 		private System.Windows.Forms.MenuItem mniCapSubMatch2;
 		private System.Windows.Forms.MenuItem mniCapSubMatch3;
 		private System.Windows.Forms.MenuItem mniCapSubMatch1;
-		private System.Windows.Forms.MenuItem mniCapSubMatch;
+		private System.Windows.Forms.MenuItem mniCapSubMatch4;
 		private System.Windows.Forms.MenuItem mniCapSubMatch5;
 		private SeldaVio.MFR.Format.FormatEditor tbReplace;
 		private System.Windows.Forms.MenuItem mniSubEx;
@@ -143,7 +143,7 @@ namespace SeldaVio.MFR.Filters
 			this.mniCapSubMatch1 = new System.Windows.Forms.MenuItem();
 			this.mniCapSubMatch2 = new System.Windows.Forms.MenuItem();
 			this.mniCapSubMatch3 = new System.Windows.Forms.MenuItem();
-			this.mniCapSubMatch = new System.Windows.Forms.MenuItem();
+			this.mniCapSubMatch4 = new System.Windows.Forms.MenuItem();
 			this.mniCapSubMatch5 = new System.Windows.Forms.MenuItem();
 			this.tbReplace = new SeldaVio.MFR.Format.FormatEditor();
 			this.gbOptions.SuspendLayout();
@@ -440,7 +440,7 @@ namespace SeldaVio.MFR.Filters
 																					   this.mniCapSubMatch1,
 																					   this.mniCapSubMatch2,
 																					   this.mniCapSubMatch3,
-																					   this.mniCapSubMatch,
+																					   this.mniCapSubMatch4,
 																					   this.mniCapSubMatch5});
 			// 
 			// mniCapMatch
@@ -467,11 +467,11 @@ namespace SeldaVio.MFR.Filters
 			this.mniCapSubMatch3.Text = "$3  Captured sub-match #3";
 			this.mniCapSubMatch3.Click += new System.EventHandler(this.mniCapSubMatch3_Click);
 			// 
-			// mniCapSubMatch
+			// mniCapSubMatch4
 			// 
-			this.mniCapSubMatch.Index = 4;
-			this.mniCapSubMatch.Text = "$4  Captured sub-match #4";
-			this.mniCapSubMatch.Click += new System.EventHandler(this.mniCapSubMatch_Click);
+			this.mniCapSubMatch4.Index = 4;
+			this.mniCapSubMatch4.Text = "$4  Captured sub-match #4";
+			this.mniCapSubMatch4.Click += new System.EventHandler(this.mniCapSubMatch4_Click);
 			// 
 			// mniCapSubMatch5
 			// 
@@ -743,7 +743,7 @@ namespace SeldaVio.MFR.Filters
 			AddString(tbReplace.TextBox, "$3");
 		}
 
-		private void mniCapSubMatch_Click(object sender, System.EventArgs e)
+		private void mniCapSubMatch4_Click(object sender, System.EventArgs e)
 		{
 			AddString(tbReplace.TextBox, "$4");
 		}

@@ -85,26 +85,26 @@ namespace SeldaVio.MFR.Format
     public override string Apply()
     {
       // Get the token-string
-      string fn;
-      mWorkOnFormatter.Apply(out fn);
+      string text;
+      mWorkOnFormatter.Apply(out text);
 
       // An empty or null source string yields null instead of an error about token count.
-      if (string.IsNullOrEmpty(fn))
+      if (string.IsNullOrEmpty(text))
       {
         return null;
       }
 
-      string[] fnParams = FilterUtils.Split(fn, SepString);
+      string[] tokens = FilterUtils.Split(text, SepString);
 
       // Only the upper bound is checked; the lower bound rests on ReadNaturalNumber.
-      if (TokenNum > fnParams.Length)
+      if (TokenNum > tokens.Length)
       {
-        ThrowFormattingException("Token-Num exceeds number of tokens in string '" + fn + "'");
+        ThrowFormattingException("Token-Num exceeds number of tokens in string '" + text + "'");
       }
 
       if (IncludeNext == false && IncludePrev == false)
       {
-        return fnParams[TokenNum - 1];
+        return tokens[TokenNum - 1];
       }
       else
       {
@@ -118,11 +118,11 @@ namespace SeldaVio.MFR.Format
         }
         if (IncludeNext)
         {
-          iEnd = fnParams.Length - 1;
+          iEnd = tokens.Length - 1;
         }
         // Rejoins with the same separator, so the widened result keeps the original spacing of
         // tokens.
-        return string.Join(SepString, fnParams, iBegin, iEnd - iBegin + 1);
+        return string.Join(SepString, tokens, iBegin, iEnd - iBegin + 1);
       }
 
     }
