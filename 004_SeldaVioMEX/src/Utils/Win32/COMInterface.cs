@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace SeldaVio.MEX.Utils.Win32
 {
@@ -36,9 +35,7 @@ namespace SeldaVio.MEX.Utils.Win32
 				// Cleanup unmanaged resources
 				if (this.iUnknown != null)
 				{
-					IntPtr pUnknown = Marshal.GetIUnknownForObject(this.iUnknown);
-					Marshal.Release(pUnknown);
-					Marshal.Release(pUnknown);
+					WindowsAPI.FreeIUnknown(this.iUnknown);
 					this.iUnknown = null;
 				}
 			}

@@ -515,12 +515,10 @@ namespace SeldaVio.MFR.Filters.Filters.Audio.AudioTagSetterFilter
 			}
 			catch (Exception)
 			{
-				MessageBox.Show(this, @"No valid tag in " + pFullPath, @"ID3 Setter Filter", MessageBoxButtons.OK,
-				                MessageBoxIcon.Warning);
-				return;
+				f = null;
 			}
-			// On a possibly corrupt file, warn and leave the filter unchanged.
-			if(f.PossiblyCorrupt)
+			// On an unreadable or possibly corrupt file, warn and leave the filter unchanged.
+			if(f == null || f.PossiblyCorrupt)
 			{
 				MessageBox.Show(this, @"No valid tag in " + pFullPath, @"ID3 Setter Filter", MessageBoxButtons.OK,
 				                MessageBoxIcon.Warning);
