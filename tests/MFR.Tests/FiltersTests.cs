@@ -233,6 +233,11 @@ namespace MFR.Tests
 			}
 			// The size units are those that the size editor lists, Automatic to GB.
 			Assert.Contains("Must be within the range 0-4", Assert.ThrowsAny<Exception>(() => new SizeFormattingParameter().SetFormatString("file-size:5,2")).Message);
+			// Custom text kept while its replacement is off leaves that box unticked, so another edit keeps it off.
+			SpaceCharFilter space = new SpaceCharFilter { ReplaceCustomStr = "x" };
+			CheckBox cbRepSpace = (CheckBox)space.GetEditor().Controls.Find("cbRepSpace", true)[0];
+			cbRepSpace.Checked = false;
+			Assert.False(space.ReplaceCustom);
 		}
 	}
 }

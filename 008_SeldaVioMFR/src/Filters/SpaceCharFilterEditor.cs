@@ -266,7 +266,6 @@ namespace SeldaVio.MFR.Filters {
             cbRepSpace.Checked = mFilter.ReplaceSpaces;
             cbRepUnderscore.Checked = mFilter.ReplaceUnderscores;
             cbRep20s.Checked = mFilter.Replace20s;
-            cbRepCustom.Checked = mFilter.ReplaceCustom;
 
             if (mFilter.ReplaceCustomStr != null) {
                 tbRepCustom.Text = mFilter.ReplaceCustomStr;
@@ -274,6 +273,8 @@ namespace SeldaVio.MFR.Filters {
             else {
                 tbRepCustom.Text = string.Empty;
             }
+            // Set after the text box, because a text change ticks Custom text.
+            cbRepCustom.Checked = mFilter.ReplaceCustom;
 
             mBlockSyncFilter = false;
         }
