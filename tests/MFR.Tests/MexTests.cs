@@ -69,5 +69,13 @@ namespace MFR.Tests
 			Assert.Null(de.FileExplorer);
 			Assert.Same(fe, de2.FileExplorer);
 		}
+
+		[Fact]
+		public void DisplayNameRecordHasTheNativeSize()
+		{
+			// STRRET: a UINT, then a pointer-aligned union of 260 bytes.
+			Type strret = typeof(FileExplorer).Assembly.GetType("SeldaVio.MEX.Utils.Win32.STRRET");
+			Assert.Equal(IntPtr.Size == 8 ? 272 : 264, System.Runtime.InteropServices.Marshal.SizeOf(strret));
+		}
 	}
 }

@@ -5,13 +5,16 @@ namespace SeldaVio.MEX.Utils.Win32
 {
     /// <summary>
     /// Stands in for a native union: a string pointer, an offset, or an inline character buffer.
-    /// The 260-byte cStr covers the whole union, and uType selects how to read it.
+    /// pOleStr starts the union at its native offset (4 in a 32-bit process, 8 in a 64-bit one) and
+    /// cStr fills out its 260 bytes, so the struct has the native size. uType selects how to read it.
     /// </summary>
     struct STRRET
     {
         internal STRRETFlags uType;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 260)]
+        internal IntPtr pOleStr;
+
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
         internal byte[] cStr;
     }
 
