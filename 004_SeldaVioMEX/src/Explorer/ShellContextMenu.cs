@@ -106,7 +106,7 @@ namespace SeldaVio.MEX.Explorer {
 			lastCommand = FIRST_COMMAND + WindowsAPI.HRESULT_CODE(result) - 1;
 		}
 
-		public void HandleMenuMessage(uint message, int wParam, int lParam) {
+		public void HandleMenuMessage(uint message, IntPtr wParam, IntPtr lParam) {
 			if(iContextMenu2 != null)
 				iContextMenu2.HandleMenuMsg(message, wParam, lParam);
 		}
@@ -117,7 +117,7 @@ namespace SeldaVio.MEX.Explorer {
 				case (int)Msg.WM_MEASUREITEM:
 				case (int)Msg.WM_INITMENUPOPUP:
 					HandleMenuMessage(
-						(uint)message.Msg, message.WParam.ToInt32(), message.LParam.ToInt32()
+						(uint)message.Msg, message.WParam, message.LParam
 					);
 					break;
 				case (int)Msg.WM_COMMAND:

@@ -23,6 +23,6 @@ namespace SeldaVio.MEX.Utils.Win32
 			IntPtr commandName, uint cchMax);
 
 		[PreserveSig()]
-		int HandleMenuMsg(uint message, int wParam, int lParam);
+		int HandleMenuMsg(uint message, IntPtr wParam, IntPtr lParam);
 	}
 }
