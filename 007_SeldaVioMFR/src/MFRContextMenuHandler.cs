@@ -159,13 +159,12 @@ namespace SeldaVio.MFR
         }
 
         /// <summary>
-        /// Reports whether the GUID is listed as an approved extension; write access is requested,
-        /// so without admin rights this can fail.
+        /// Reports whether the GUID is listed as an approved extension; the key is opened read-only.
         /// </summary>
         public static bool IsRegistered()
         {
             string guid = "{" + typeof(MFRContextMenuHandler).GUID.ToString() + "}";
-            Microsoft.Win32.RegistryKey hk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Shell Extensions\\Approved", true);
+            Microsoft.Win32.RegistryKey hk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Shell Extensions\\Approved");
             if (hk == null) return false;
             bool bRet = hk.GetValueNames().Contains(guid);
             hk.Close();
